@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TileSet : ScriptableObject
+{
+    /// <summary>
+    /// Starts empty, never null, so loops over prefabs need no null check.
+    /// </summary>
+    public Transform[] prefabs = new Transform[0];
+}

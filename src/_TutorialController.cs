@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour yet.
+/// </summary>
+public class _TutorialController : MonoBehaviour {
+	// Attributes
+	
+	// Operations
+	// - - - - - - - - - - - - - - - - - - -
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
