@@ -269,7 +269,7 @@ public class BossUFOBehaviour : MonoBehaviour
 		while(state == State.Attack)
 		{
 			CheckDeath();
-			if(dummyScript.state == Dummy_UFO.State.Disabled)
+			if(dummyScript.state == Dummy_UFO.State.Deactivate)
 			{
 				state = State.Idle;
 			}

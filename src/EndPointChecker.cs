@@ -70,7 +70,7 @@ public class EndPointChecker : MonoBehaviour
             if (collider.gameObject.tag == "End Point")
             {
                 Debug.Log("invi");
-                player.GetComponent<PlayerBehaviour>().StateChanger("End");
+                player.GetComponent<PlayerBehaviour>().SwitchState("End");
 
                 anim.SetTrigger("fireEnd");
 

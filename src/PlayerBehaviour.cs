@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class Player : MonoBehaviour
+public class PlayerBehaviour : MonoBehaviour
 {
     #region Enum
 	public enum State
@@ -17,7 +17,7 @@ public class Player : MonoBehaviour
 
     #region Properties
 	//Player Properties
-	private float moveSpeed = 5f;
+	public float moveSpeed = 5f;
 	private Vector2 jumpForce = new Vector3(0, 300, 0);
 	public bool facingRight = true;
 	private bool moveAllowed = true;
@@ -28,11 +28,13 @@ public class Player : MonoBehaviour
 	private float playerMergeTimer = 5f;
 	private float playerHealth = 100f;
 	public bool canPress = true;
+	public bool can_end_level = true;
 
 	public State state;
 	public static Vector3 moveDistance = new Vector3 (0, 0, 1);
 	public static Vector3 startPoint;
 	public static bool planeSwitching = false;
+	public static bool pauseCheck;
 
     //Raycasting and Ground Checking
 	public bool onGround = false;
@@ -112,6 +114,15 @@ public class Player : MonoBehaviour
             tag = "Player";
         }
 		CameraMovement();
+
+		if (shouldJump)
+		{
+			rigidbody2D.AddForce (jumpForce * playerJumpPower);
+			Instantiate (jumpAud, Vector3.zero, Quaternion.identity);
+			shouldJump = false;
+			onGround = false;
+			GetComponent<Animator> ().SetBool ("isJumping", true);
+		}
     }
 
     // Update is called once per frame
@@ -238,6 +249,7 @@ public class Player : MonoBehaviour
         // Pausing sleeps the rigidbody and saves its velocity in currentVector. Unpausing restores
         // that velocity before WakeUp, so a jump or fall continues where it stopped. This runs
         // every frame in every state, so pause works even while dying.
+        pauseCheck = gameCtrl.isPaused;
         if (!gameCtrl.isPaused)
         {
             animator.speed = 1;
@@ -300,6 +312,11 @@ public class Player : MonoBehaviour
 					GetComponent<Animator> ().SetBool ("isWalking", false);
 					GetComponent<Animator> ().SetBool ("isRunShoot", false);
 					state = State.Idle;
+				}
+
+				if (Input.GetKeyDown (KeyCode.Space) && onGround)
+				{
+					shouldJump = true;
 				}
 
 				// Releasing D ends the standing-shoot animation even when an arrow key is still
@@ -386,7 +403,7 @@ public class Player : MonoBehaviour
 		canPress = true;
 	}
 
-	private void Flip()
+	public void Flip()
 	{
 		facingRight = !facingRight;
 		Vector3 theScale = transform.localScale;
@@ -459,6 +476,7 @@ public class Player : MonoBehaviour
 			if(Physics2D.Raycast(pos, dir, dist, layerMask.value))
 			{
 				onGround = true;      
+				GetComponent<Animator>().SetBool("isJumping", false);
 			}
 		}
 		else

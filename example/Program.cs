@@ -1,0 +1,88 @@
+// The start: runs the game from its main menu on the engine stand-in, pressing keys from a script
+// given as arguments, and prints what happens.
+//
+//   dotnet run --project example -- [--data DIR] STEP...
+//   STEP: a key name (KeyCode) tapped for one frame; KEY*N held for N frames; a number N waits N
+//   frames. Frames are 1/60 s.
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	public static int Main(string[] args)
+	{
+		string data = "save";
+		int first = 0;
+		if (args.Length > 1 && args[0] == "--data") { data = args[1]; first = 2; }
+		Directory.CreateDirectory(data);
+		Scenes.Register(Path.GetFullPath(data));
+		StandIn.Echo = line => Console.WriteLine("  [log] " + line);
+		Watch watch = new Watch();
+		StandIn.Load(Scenes.MainMenu);
+		watch.Report();
+		for (int a = first; a < args.Length; a++)
+		{
+			string step = args[a];
+			int frames;
+			if (int.TryParse(step, out frames)) { watch.Frames(frames); continue; }
+			string[] parts = step.Split('*');
+			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[0], true);
+			frames = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+			Console.WriteLine("press " + key + (frames > 1 ? " for " + frames + " frames" : ""));
+			StandIn.Press(key);
+			watch.Frames(frames);
+			StandIn.Release(key);
+		}
+		watch.Frames(1);
+		Console.WriteLine("end after " + StandIn.FrameCount + " frames");
+		return 0;
+	}
+
+	/// <summary>Prints scene and level loads, the saved level, a quit, and the player every second.</summary>
+	class Watch
+	{
+		int scene = -1, level, saved = -1;
+		bool quit;
+
+		public void Frames(int n)
+		{
+			for (int i = 0; i < n; i++)
+			{
+				StandIn.Step();
+				Report();
+				if (quit) return;
+			}
+		}
+
+		public void Report()
+		{
+			if (Application.loadedLevel != scene)
+			{
+				scene = Application.loadedLevel;
+				level = 0;
+				Console.WriteLine("scene " + scene + " loaded");
+			}
+			GameObject selection = GameObject.Find("_LevelSelectionController");
+			if (selection && selection.GetComponent<LevelSelection>().iCurrentLevel != level)
+			{
+				level = selection.GetComponent<LevelSelection>().iCurrentLevel;
+				Console.WriteLine("level " + level + " loaded");
+			}
+			if (DataControl.dataControl && DataControl.dataControl.level != saved)
+			{
+				saved = DataControl.dataControl.level;
+				Console.WriteLine("saved level: " + saved);
+			}
+			GameObject player = GameObject.Find("Player");
+			if (player && StandIn.FrameCount % 60 == 0)
+				Console.WriteLine(string.Format("t={0,5:F1}s player at {1} health {2} state {3}", StandIn.FrameCount / 60f,
+					player.transform.position, player.GetComponent<PlayerStatus>().currentHealth, player.GetComponent<PlayerBehaviour>().state));
+			if (StandIn.QuitCalled && !quit)
+			{
+				quit = true;
+				Console.WriteLine("the game quit");
+			}
+		}
+	}
+}
