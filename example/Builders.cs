@@ -143,6 +143,9 @@ public static partial class Scenes
 		manager.list_BtnsPre.Add(DialogButton("Main Menu", "FunctionTwo", quit));
 		game.quitScreen = quit;
 
+		// The player's scripts run after the game controller's and before the level controller's,
+		// so a retry refills health before the level is rebuilt.
+		BuildPlayer();
 		LevelController levels = Make("_LevelController", null, typeof(LevelController)).GetComponent<LevelController>();
 		levels.abandonCity = StandIn.Prefab(() => Make("Abandon City", null, typeof(SpriteRenderer)));
 		levels.onTheWayToCorp = StandIn.Prefab(() => Make("On The Way To Corp", null, typeof(SpriteRenderer)));
@@ -150,7 +153,6 @@ public static partial class Scenes
 		Make("_LevelSelectionController", null, typeof(LevelSelection));
 		Make("_CheckPointController", null, typeof(CheckPointController));
 
-		BuildPlayer();
 		GameObject gui = Make("GUI", null, typeof(GUIController));
 		gui.tag = "GUI";
 		MergeBehavior merge = gui.AddComponent<MergeBehavior>();
@@ -201,7 +203,7 @@ public static partial class Scenes
 		return player;
 	}
 
-	/// <summary>Level N: ground on the Ground layer, a start point and an end point 20 units right.</summary>
+	/// <summary>Level N: ground on the Ground layer, a start point and an end point 16 + 4N units right.</summary>
 	public static GameObject BuildLevel(int n)
 	{
 		GameObject level = Make("Level " + n, null);
@@ -210,7 +212,7 @@ public static partial class Scenes
 		ground.layer = Ground;
 		Make("Start Point", level).tag = "Start Point";
 		level.transform.Find("Start Point").position = new Vector3(0, 1.5f, 0);
-		Box("End Point", level, new Vector3(20, 1.5f, 0), new Vector2(1, 3), true).tag = "End Point";
+		Box("End Point", level, new Vector3(16 + 4 * n, 1.5f, 0), new Vector2(1, 3), true).tag = "End Point";
 		if (n == 1) BuildLevelOneExtras(level);
 		return level;
 	}
@@ -222,5 +224,7 @@ public static partial class Scenes
 		Box("Checkpoint", level, new Vector3(8, 1, 0), new Vector2(1, 2), true, typeof(AudioSource), typeof(Checkpoint));
 		Box("Health Chip", level, new Vector3(4, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Health Chip";
 		Box("Timer Chip", level, new Vector3(6, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Timer Chip";
+		PatrolEnemy(level, new Vector3(35, 0.5f, 0));
+		StaticEnemy(level, new Vector3(-20, 0.5f, 0));
 	}
 }

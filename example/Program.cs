@@ -43,7 +43,8 @@ public static class Program
 	class Watch
 	{
 		int scene = -1, level, saved = -1;
-		bool quit;
+		bool quit, paused;
+		string sound = "";
 
 		public void Frames(int n)
 		{
@@ -74,6 +75,14 @@ public static class Program
 				saved = DataControl.dataControl.level;
 				Console.WriteLine("saved level: " + saved);
 			}
+			string now = "music " + (Util_AudioManager.jukebox && Util_AudioManager.jukebox.mute ? "muted" : "on") + ", sound effects " + (MusicPlayer.isSFXOn ? "on" : "off");
+			foreach (string icon in new[] { "BGM Icon", "SFX Icon" })
+				if (GameObject.Find(icon)) now += ", " + icon + " " + GameObject.Find(icon).GetComponent<SpriteRenderer>().sprite.name;
+			if (now != sound) Console.WriteLine(sound = now);
+			GameObject game = GameObject.Find("_GameController");
+			if (game && game.GetComponent<GameController>().isPaused != paused)
+				Console.WriteLine((paused = !paused) ? "paused" : "unpaused");
+			if (game && game.GetComponent<GameController>().isOnGameOver && StandIn.FrameCount % 60 == 0) Console.WriteLine("game over: Return retries");
 			GameObject player = GameObject.Find("Player");
 			if (player && StandIn.FrameCount % 60 == 0)
 				Console.WriteLine(string.Format("t={0,5:F1}s player at {1} health {2} state {3}", StandIn.FrameCount / 60f,

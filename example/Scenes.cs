@@ -43,7 +43,11 @@ public static partial class Scenes
 	public static GameObject Make(string name, GameObject parent, params Type[] components)
 	{
 		GameObject go = new GameObject(name);
-		if (parent) go.transform.parent = parent.transform;
+		if (parent)
+		{
+			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+		}
 		else roots.Add(go);
 		foreach (Type t in components)
 			typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(go, null);

@@ -23,11 +23,10 @@ public class Util_AudioManager : MonoBehaviour {
 	
 	void Awake () {
 			
-			// Determine if an instance of the script is already running, destroying it and replacing it with itself to keep the audio source running and clean.
+			// Determine if an instance of the script is already running; if so this copy removes itself, keeping that audio source running and clean.
 			if (jukebox != null) {
-				// This destroys only the earlier component, not its GameObject; the new instance
-				// is not assigned to jukebox in this branch.
-				Destroy (jukebox);
+				// The running jukebox stays and this later copy goes, so the music is not cut off.
+				Destroy (gameObject);
 			} else {
 				// Otherwise, declare it's an instance and run it
 				jukebox = this;

@@ -208,11 +208,15 @@ namespace UnityEngine
 			if (movesB) Push(bb, -push, alongX);
 		}
 
+		// Pushed out along the axis, with that velocity zeroed; a body resting on a surface also
+		// slows along it, as Unity's default friction of 0.4 does.
 		static void Push(Rigidbody2D body, Vector3 push, bool alongX)
 		{
 			body.transform.position += push;
-			if (alongX) body.velocity.x = 0;
-			else body.velocity.y = 0;
+			if (alongX) { body.velocity.x = 0; return; }
+			body.velocity.y = 0;
+			float slow = 0.4f * 9.81f * Math.Abs(body.gravityScale) * Time.deltaTime;
+			body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - slow);
 		}
 
 		static void Message(Collider2D a, Collider2D b, string message, bool trigger)

@@ -53,11 +53,18 @@ namespace UnityEngine
 				foreach (Type type in assembly.GetTypes())
 				{
 					if (type.IsGenericTypeDefinition) continue;
+					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
 					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					if (type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+					{
+						if (f.IsLiteral || f.IsInitOnly) continue;
+						if (!initialStatics.ContainsKey(f)) initialStatics[f] = f.GetValue(null);
+						f.SetValue(null, initialStatics[f]);
+					}
 				}
 		}
+
+		// The game's static fields as the first session found them, before any of its code ran.
+		static readonly Dictionary<FieldInfo, object> initialStatics = new Dictionary<FieldInfo, object>();
 
 		/// <summary>Registers a scene in build order; the builder gets the scene's index.</summary>
 		public static void Scene(string name, Action<int> build)
