@@ -77,6 +77,7 @@ public static partial class Scenes
 		Button(menu, 1).toggleType = true;
 		Button(menu, 1).objectToggle = Make("SFX Icon", null, typeof(SpriteRenderer), typeof(ToggleSound));
 		Button(menu, 2).clearType = true;
+		Button(menu, 2).clearSign = StandIn.Prefab(() => Make("Clear Sign", null, typeof(SpriteRenderer)));
 		Button(menu, 3).levelToGo = MainMenu;
 
 		GameObject checks = Make("Clear Data Checks", null, typeof(ClearDataChecks));

@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static Action<string> Echo;
 
 		public static IList<string> Log { get { return Debug.lines; } }
+		/// <summary>The scene's objects, as the editor's hierarchy shows them.</summary>
+		public static IEnumerable<GameObject> Objects { get { return PlayerLoop.objects.ToArray(); } }
 		public static int Breaks { get { return Debug.breaks; } }
 		public static bool QuitCalled { get { return Application.quit; } }
 		public static int FrameCount { get { return PlayerLoop.frameCount; } }
