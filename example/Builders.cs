@@ -200,7 +200,7 @@ public static partial class Scenes
 			new StandIn.Key(0.6f, null, 0f), new StandIn.Key(1f, "charaSprite_idle", 1f));
 
 		Box("CheckClimb", player, new Vector3(0, 1, 0), new Vector2(0.5f, 0.9f), true, typeof(ClimbBehaviour), typeof(AudioSource));
-		Box("Head", player, new Vector3(0, 1.45f, 0), new Vector2(0.6f, 0.1f), true, typeof(PlayerHead));
+		Box("Head", player, new Vector3(0, 1.55f, 0), new Vector2(0.6f, 0.2f), true, typeof(PlayerHead));
 		return player;
 	}
 

@@ -67,6 +67,19 @@ public abstract class Game : IDisposable
 		Frames(100);
 	}
 
+	protected static GameObject Player { get { return Find("Player"); } }
+	protected static PlayerBehaviour Behaviour { get { return Player.GetComponent<PlayerBehaviour>(); } }
+	protected static PlayerStatus Status { get { return Player.GetComponent<PlayerStatus>(); } }
+
+	/// <summary>A platform on the Ground layer, as the levels hold them.</summary>
+	protected static GameObject Platform(string name, Vector3 position, Vector2 size)
+	{
+		GameObject platform = Scenes.Box(name, null, position, size, false, typeof(SpriteRenderer));
+		platform.tag = "Platform";
+		platform.layer = Scenes.Ground;
+		return platform;
+	}
+
 	protected static void NoErrors()
 	{
 		Assert.DoesNotContain(StandIn.Log, line => line.StartsWith("Error: Exception"));

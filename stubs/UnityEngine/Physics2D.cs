@@ -204,17 +204,19 @@ namespace UnityEngine
 			float sign = alongX ? Math.Sign(x.center.x - y.center.x) : Math.Sign(x.center.y - y.center.y);
 			if (sign == 0) sign = 1;
 			Vector3 push = alongX ? new Vector3(sign * ox * share, 0, 0) : new Vector3(0, sign * oy * share, 0);
-			if (movesA) Push(ba, push, alongX);
-			if (movesB) Push(bb, -push, alongX);
+			// Against a still surface the velocity into it stops; two moving bodies go on
+			// together, as in an inelastic collision.
+			Vector2 shared = movesA && movesB ? (ba.velocity + bb.velocity) / 2 : Vector2.zero;
+			if (movesA) Push(ba, push, alongX, shared);
+			if (movesB) Push(bb, -push, alongX, shared);
 		}
 
-		// Pushed out along the axis, with that velocity zeroed; a body resting on a surface also
-		// slows along it, as Unity's default friction of 0.4 does.
-		static void Push(Rigidbody2D body, Vector3 push, bool alongX)
+		// A body resting on a surface also slows along it, as Unity's default friction of 0.4 does.
+		static void Push(Rigidbody2D body, Vector3 push, bool alongX, Vector2 shared)
 		{
 			body.transform.position += push;
-			if (alongX) { body.velocity.x = 0; return; }
-			body.velocity.y = 0;
+			if (alongX) { body.velocity.x = shared.x; return; }
+			body.velocity.y = shared.y;
 			float slow = 0.4f * 9.81f * Math.Abs(body.gravityScale) * Time.deltaTime;
 			body.velocity.x = Math.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - slow);
 		}

@@ -1,0 +1,122 @@
+using UnityEngine;
+using Xunit;
+
+namespace PlatformerTests;
+
+using Assert = Xunit.Assert;
+
+public class PlayerTests : Game
+{
+	[Fact]
+	public void PlayerWalksTurnsJumpsAndShootsWhereHeFaces()
+	{
+		Play();
+		Hold(KeyCode.RightArrow, 30);
+		Assert.Equal(2.5f, Player.transform.position.x, 0);
+		Assert.True(Behaviour.facingRight);
+
+		Hold(KeyCode.LeftArrow, 6);
+		Assert.False(Behaviour.facingRight);
+		Assert.True(Player.transform.localScale.x < 0);
+
+		float ground = Player.transform.position.y;
+		StandIn.Press(KeyCode.Space);
+		Frames(4);
+		StandIn.Release(KeyCode.Space);
+		Assert.True(Player.transform.position.y > ground + 0.1f);
+		Assert.Equal(1, Count("Jump(Clone)"));
+		Frames(40);
+		Assert.Equal(ground, Player.transform.position.y, 1);
+
+		Hold(KeyCode.D, 60);
+		GameObject[] bullets = GameObject.FindGameObjectsWithTag("PlayerBullet");
+		Assert.Equal(2, bullets.Length);
+		Assert.True(bullets[0].rigidbody2D.velocity.x < 0);
+		Assert.True(bullets[0].transform.position.x < Player.transform.position.x - 1);
+		NoErrors();
+	}
+
+	[Fact]
+	public void HeadMakesAPlatformAboveFallThroughOnlyWhileAirborne()
+	{
+		Play();
+		GameObject above = Platform("Above", Player.transform.position + new Vector3(0, 0.95f, 0), new Vector2(3, 0.5f));
+		Frames(5);
+		Assert.False(above.collider2D.isTrigger);
+
+		Tap(KeyCode.Space);
+		Assert.True(above.collider2D.isTrigger);
+		Frames(60);
+		Assert.False(above.collider2D.isTrigger);
+	}
+
+	[Fact]
+	public void MovingPlatformCarriesThePlayerAndDropPlatformFallsThenGoes()
+	{
+		Play();
+		GameObject moving = Platform("Moving", new Vector3(0, 3, 0), new Vector2(2, 0.5f));
+		moving.AddComponent<MovingPlatform>().rightPos = 20;
+		Player.transform.position = new Vector3(0, 3.8f, 0);
+		Frames(60);
+		Assert.Equal(moving.transform.position.x, Player.transform.position.x, 0);
+		Assert.True(Player.transform.position.x > 2);
+
+		GameObject drop = Platform("Drop", new Vector3(-3, 3, 0), new Vector2(2, 0.5f));
+		drop.AddComponent<Rigidbody2D>().isKinematic = true;
+		drop.AddComponent<DropPlatform>();
+		Player.transform.position = new Vector3(-3, 3.8f, 0);
+		Frames(30);
+		Assert.Equal(3f, drop.transform.position.y, 3);
+		Frames(60);
+		Assert.True(drop.transform.position.y < 2);
+		StandIn.Run(3f);
+		Assert.False(drop);
+	}
+
+	[Fact]
+	public void UpClimbsALadderWithoutGravityDownDescendsAndTheTopLands()
+	{
+		Play();
+		Hold(KeyCode.LeftArrow, 72);
+		StandIn.Press(KeyCode.UpArrow);
+		Frames(60);
+		ClimbBehaviour climb = Find<ClimbBehaviour>("CheckClimb");
+		Assert.True(climb.climbing);
+		Assert.Equal(0f, Player.rigidbody2D.gravityScale);
+		Assert.Equal(3f, Player.transform.position.y, 0);
+
+		StandIn.Release(KeyCode.UpArrow);
+		StandIn.Press(KeyCode.DownArrow);
+		Frames(20);
+		StandIn.Release(KeyCode.DownArrow);
+		Frames(1);
+		float y = Player.transform.position.y;
+		Assert.True(y < 2.5f);
+		Frames(30);
+		Assert.Equal(y, Player.transform.position.y, 2);
+
+		StandIn.Press(KeyCode.UpArrow);
+		Frames(150);
+		Assert.InRange(Player.transform.position.y, 5.6f, 6f);
+		NoErrors();
+	}
+
+	[Fact]
+	public void AFadedLadderDropsTheClimber()
+	{
+		Play();
+		GameObject ladder = Find("Ladder");
+		ladder.AddComponent<DisableCollider>();
+		Hold(KeyCode.LeftArrow, 72);
+		StandIn.Press(KeyCode.UpArrow);
+		Frames(40);
+		ladder.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0.5f);
+		StandIn.Release(KeyCode.UpArrow);
+		Frames(2);
+		ClimbBehaviour climb = Find<ClimbBehaviour>("CheckClimb");
+		Assert.True(climb.drop);
+		Assert.Equal(4f, Player.rigidbody2D.gravityScale);
+		Frames(60);
+		Assert.Equal(0.5f, Player.transform.position.y, 1);
+	}
+}
