@@ -126,7 +126,7 @@ public static partial class Scenes
 		PlayerCamera camera = cam.AddComponent<PlayerCamera>();
 		camera.UIgo = Make("UI", cam);
 		camera.UIgoScale = Vector3.one;
-		camera.magicNumberImageWidth = 120;
+		camera.magicNumberImageWidth = 100;
 		camera.magicNumberImageHeight = 40;
 		Make("HUD Camera", cam).tag = "HUDCam";
 
@@ -208,7 +208,7 @@ public static partial class Scenes
 	public static GameObject BuildLevel(int n)
 	{
 		GameObject level = Make("Level " + n, null);
-		GameObject ground = Box("Ground", level, new Vector3(10, -0.5f, 0), new Vector2(80, 1), false, typeof(SpriteRenderer));
+		GameObject ground = Box("Ground", level, new Vector3(20, -0.5f, 0), new Vector2(120, 1), false, typeof(SpriteRenderer));
 		ground.tag = "Platform";
 		ground.layer = Ground;
 		Make("Start Point", level).tag = "Start Point";
