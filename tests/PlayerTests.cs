@@ -28,11 +28,16 @@ public class PlayerTests : Game
 		Frames(40);
 		Assert.Equal(ground, Player.transform.position.y, 1);
 
-		Hold(KeyCode.D, 60);
-		GameObject[] bullets = GameObject.FindGameObjectsWithTag("PlayerBullet");
-		Assert.Equal(2, bullets.Length);
-		Assert.True(bullets[0].rigidbody2D.velocity.x < 0);
-		Assert.True(bullets[0].transform.position.x < Player.transform.position.x - 1);
+		StandIn.Press(KeyCode.D);
+		Frames(20);
+		GameObject first = GameObject.FindGameObjectWithTag("PlayerBullet");
+		Assert.Single(GameObject.FindGameObjectsWithTag("PlayerBullet"));
+		Assert.True(first.rigidbody2D.velocity.x < 0);
+		Assert.True(first.transform.position.x < Player.transform.position.x - 1);
+		Frames(30);
+		StandIn.Release(KeyCode.D);
+		Assert.False(first);
+		Assert.Single(GameObject.FindGameObjectsWithTag("PlayerBullet"));
 		NoErrors();
 	}
 

@@ -43,7 +43,11 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
 		{
-			if (obj) PlayerLoop.dueDestroys[obj] = Time.time + t;
+			// Each call is queued and the first to come due destroys the object, so a bullet that
+			// calls Destroy(gameObject, 0.5f) every frame lives half a second.
+			float due;
+			if (obj && !(PlayerLoop.dueDestroys.TryGetValue(obj, out due) && due <= Time.time + t))
+				PlayerLoop.dueDestroys[obj] = Time.time + t;
 		}
 
 		public static void DontDestroyOnLoad(Object target)
