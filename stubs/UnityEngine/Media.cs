@@ -35,6 +35,10 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
+		// Whether a frame has been drawn since this renderer came in: Unity reports a renderer
+		// visible only once a camera has drawn it.
+		internal bool drawn;
+
 		public bool enabled = true;
 		public string sortingLayerName = "Default";
 		public Material material = new Material();
@@ -46,7 +50,7 @@ namespace UnityEngine
 			get
 			{
 				Camera cam = Camera.main;
-				if (!cam || !enabled || !gameObject.activeInHierarchy) return false;
+				if (!cam || !drawn || !enabled || !gameObject.activeInHierarchy) return false;
 				Vector3 c = cam.transform.position;
 				float h = cam.orthographicSize, w = h * Screen.width / Screen.height;
 				Bounds b = bounds;
