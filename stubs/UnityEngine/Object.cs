@@ -238,10 +238,17 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<string, float>> invokes = new List<KeyValuePair<string, float>>();
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Start(routine, null); }
+		// A method by name that is no coroutine is simply called, as Unity does.
 		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = PlayerLoop.Method(GetType(), methodName);
-			return Start((IEnumerator)m.Invoke(this, null), methodName);
+			if (m == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			IEnumerator routine = m.Invoke(this, null) as IEnumerator;
+			return routine == null ? null : Start(routine, methodName);
 		}
 
 		public void StopCoroutine(string methodName)
