@@ -97,7 +97,14 @@ namespace UnityEngine
 			c.gameObject = this;
 			components.Add(c);
 			MonoBehaviour b = c as MonoBehaviour;
-			if (b != null && !prefab) PlayerLoop.Added(b);
+			if (b == null) return;
+			// Unity's serialiser never leaves a script's array or list empty-handed: they start empty.
+			for (Type t = b.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(b) == null
+						&& (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+						f.SetValue(b, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
+			if (!prefab) PlayerLoop.Added(b);
 		}
 
 		public T AddComponent<T>() where T : Component, new()
