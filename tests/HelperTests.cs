@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+namespace PlatformerTests;
+
+using Assert = Xunit.Assert;
+
+public class HelperTests : Game
+{
+	[Fact]
+	public void TestAssertLogsAndBreaksOnlyOnAFalseComparison()
+	{
+		global::Assert.TestAssert(true, "fine");
+		Assert.Empty(StandIn.Log);
+		global::Assert.TestAssert(false, "broken");
+		Assert.Equal(new[] { "Warning: broken", "Error: broken" }, StandIn.Log);
+		Assert.Equal(1, StandIn.Breaks);
+	}
+
+	[Fact]
+	public void SpentParticlesGoAndTakeTheirSortingLayer()
+	{
+		Play();
+		GameObject sparks = Scenes.Make("Sparks", null, typeof(ParticleSystem), typeof(SpriteRenderer), typeof(ParticleDestroy), typeof(Util_PSLayer));
+		sparks.GetComponent<Util_PSLayer>().layer = "ForeGround";
+		Frames(2);
+		Assert.Equal("ForeGround", sparks.renderer.sortingLayerName);
+		StandIn.Run(1.1f);
+		Assert.False(sparks);
+		Assert.Empty(new TileSet().prefabs);
+	}
+
+	[Fact]
+	public void SpriteButtonsSwapSpritesOnMouseEvents()
+	{
+		Play();
+		GameObject button = Scenes.Make("Start Sprite", null, typeof(SpriteRenderer), typeof(btnStart));
+		Scenes.Fill(button);
+		Frames(1);
+		SpriteRenderer sprite = button.GetComponent<SpriteRenderer>();
+		button.SendMessage("OnMouseEnter");
+		Assert.Equal("hoverSpr", sprite.sprite.name);
+		button.SendMessage("OnMouseDown");
+		Assert.Equal("clickSpr", sprite.sprite.name);
+		button.SendMessage("OnMouseUp");
+		Assert.Equal("hoverSpr", sprite.sprite.name);
+		button.SendMessage("OnMouseExit");
+		Assert.Equal("normalSpr", sprite.sprite.name);
+	}
+}
