@@ -31,6 +31,13 @@ public abstract class Game : IDisposable
 		for (int i = 0; i < n; i++) StandIn.Step();
 	}
 
+	/// <summary>Steps frames until the condition holds, at most max of them.</summary>
+	protected static void Until(Func<bool> condition, int max)
+	{
+		for (int i = 0; i < max && !condition(); i++) StandIn.Step();
+		Assert.True(condition());
+	}
+
 	protected static void Tap(KeyCode key)
 	{
 		StandIn.Press(key);
