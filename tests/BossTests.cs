@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -14,18 +15,16 @@ public class BossTests : Game
 	{
 		return StandIn.Prefab(() =>
 		{
-			GameObject shot = Scenes.Box(name, null, Vector3.zero, new Vector2(0.3f, 0.3f), true, typeof(SpriteRenderer), typeof(AudioSource));
+			GameObject shot = Scenes.Box(name, null, Vector3.zero, new Vector2(0.3f, 0.3f), true, scripts.Concat(new[] { typeof(SpriteRenderer), typeof(AudioSource) }).ToArray());
 			shot.AddComponent<Rigidbody2D>().gravityScale = 0;
-			foreach (Type t in scripts) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(shot, null);
 			return Scenes.Fill(shot);
 		});
 	}
 
 	static GameObject Boss(string name, Vector3 position, params Type[] scripts)
 	{
-		GameObject boss = Scenes.Box(name, null, position, new Vector2(3, 3), true, typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource));
-		boss.AddComponent<Rigidbody2D>().isKinematic = true;
-		foreach (Type t in scripts) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(boss, null);
+		GameObject boss = Scenes.Box(name, null, position, new Vector2(3, 3), true, new[] { typeof(SpriteRenderer), typeof(Animator), typeof(AudioSource), typeof(Rigidbody2D) }.Concat(scripts).ToArray());
+		boss.rigidbody2D.isKinematic = true;
 		return boss;
 	}
 
