@@ -226,6 +226,7 @@ public static partial class Scenes
 		Box("Health Chip", level, new Vector3(4, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Health Chip";
 		Box("Timer Chip", level, new Vector3(6, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Timer Chip";
 		PatrolEnemy(level, new Vector3(35, 0.5f, 0));
-		StaticEnemy(level, new Vector3(-20, 0.5f, 0));
+		// Turned to face the start, so its cone looks right.
+		StaticEnemy(level, new Vector3(-20, 0.5f, 0)).transform.localScale = new Vector3(-1, 1, 1);
 	}
 }

@@ -23,8 +23,9 @@ public static partial class Scenes
 		enemy.rigidbody2D.fixedAngle = true;
 		StandIn.Clip(enemy.GetComponent<Animator>(), "isDead", new StandIn.Key(0.5f, null, 0.5f), new StandIn.Key(1f, null, 0f));
 		enemy.AddComponent<EnemyHealth>().enemyHp = health;
-		GameObject head = Make("Head", Make("Head Model", enemy, typeof(SpriteRenderer)));
-		head.transform.localPosition = new Vector3(0, 0.5f, 0);
+		GameObject model = Make("Head Model", enemy, typeof(SpriteRenderer));
+		model.transform.localPosition = new Vector3(0, 0.5f, 0);
+		GameObject head = Make("Head", model);
 		GameObject cone = Box("VisionCone", head, head.transform.position + new Vector3(-3, 0, 0), new Vector2(6, 2), true, typeof(AudioSource));
 		EnemySight sight = cone.AddComponent<EnemySight>();
 		sight.alertSign = Make("Alert", cone, typeof(SpriteRenderer));

@@ -106,6 +106,16 @@ public class BossTests : Game
 		NoErrors();
 	}
 
+	/// <summary>Runs the fight for a while with the player kept alive, so time goes on.</summary>
+	static void Survive(float seconds)
+	{
+		for (int i = 0; i < seconds * 60; i++)
+		{
+			Status.currentHealth = 100;
+			StandIn.Step();
+		}
+	}
+
 	static GameObject LaserBot(string name, GameObject parent)
 	{
 		GameObject bot = Scenes.Make(name, parent, typeof(AudioSource), typeof(LaserShake));
@@ -160,39 +170,40 @@ public class BossTests : Game
 		Frames(2);
 
 		Assert.True(Camera.main.GetComponent<PlayerCamera>().eventMode);
-		StandIn.Run(8f);
+		Survive(8f);
 		Assert.NotEqual(MiniUFO.State.Prestart, miniScript.state);
 		Assert.True(health.beginFight);
 		Assert.Contains("BGM_BossLevel", Util_AudioManager.jukebox.CheckCurrentClip());
-		StandIn.Run(4f);
+		Survive(4f);
 		Assert.True(Count("Mini Bullet(Clone)") > 0);
 
 		health.TakeDamage(200);
-		StandIn.Run(3f);
+		Survive(3f);
 		Assert.Equal(MiniUFO.State.Death, miniScript.state);
 		Assert.True(ufo.miniDead);
-		StandIn.Run(16f);
+		Survive(16f);
 		Assert.Equal(BossUFOBehaviour.State.Idle, ufo.state);
 		Assert.Equal(100f, health.currentHP);
-		StandIn.Run(6f);
+		Survive(6f);
 		Assert.True(Count("Turret Bullet(Clone)") > 0);
 		Assert.True(Count("Center Bullet(Clone)") > 0);
 		Assert.True(Count("FireBomb(Clone)") > 0);
-		StandIn.Run(5f);
+		Survive(5f);
 		Assert.Equal(BossUFOBehaviour.State.Attack, ufo.state);
 		Assert.Equal(Dummy_UFO.State.Activate, dummy.state);
-		StandIn.Run(3.5f);
+		Survive(3.5f);
 		for (int i = 0; i < 5; i++) HitWithPlayerBullet(dummy.gameObject);
-		Frames(2);
+		Survive(3.5f);
 		Assert.Equal(Dummy_UFO.State.Deactivate, dummy.state);
+		Frames(2);
 		Assert.Equal(BossUFOBehaviour.State.Idle, ufo.state);
 		Assert.True(health.currentHP < 100);
 
 		health.TakeDamage(200);
-		StandIn.Run(10f);
+		Survive(10f);
 		Assert.Equal(BossUFOBehaviour.State.Death, ufo.state);
 		Assert.False(rocks);
-		StandIn.Run(5f);
+		Survive(5f);
 		Assert.False(big);
 		NoErrors();
 	}
