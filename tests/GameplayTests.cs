@@ -119,6 +119,22 @@ public class GameplayTests : Game
 	}
 
 	[Fact]
+	public void RWhilePausedRestartsTheScene()
+	{
+		Play();
+		GameObject level = Find("Level 1(Clone)");
+		Tap(KeyCode.R);
+		Assert.True(level);
+		Tap(KeyCode.Escape);
+		Tap(KeyCode.R);
+		Assert.False(level);
+		Frames(2);
+		Assert.True(Find("Level 1(Clone)"));
+		Assert.False(Find<GameController>("_GameController").isPaused);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void DeathShowsGameOverAndReturnRetriesTheLevelAliveAndFree()
 	{
 		Play();
@@ -183,6 +199,8 @@ public class GameplayTests : Game
 		StandIn.Release(KeyCode.RightArrow);
 		Frames(1);
 		GameObject checkpoint = Find("Checkpoint");
+		Assert.True(Find("Health Chip"));
+		Assert.True(Find("Timer Chip"));
 		Assert.Equal(checkpoint, CheckPointController.WorldCheckPoint);
 		Assert.True(CheckPointController.triggerStartPoint);
 		Assert.Equal(1.25f, Find<MergeBehavior>("GUI").rechargeValue);

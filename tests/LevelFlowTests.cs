@@ -20,6 +20,7 @@ public class LevelFlowTests : Game
 		StandIn.Release(KeyCode.RightArrow);
 		Frames(30);
 		Assert.Equal(1, DataControl.dataControl.level);
+		Assert.Equal(PlayerBehaviour.State.Idle, Find<PlayerBehaviour>("Player").state);
 		Assert.True(loading.isLoading);
 		Assert.False(PlayerCamera.isToPlayer);
 		SpriteRenderer cover = loading.GetComponent<SpriteRenderer>();

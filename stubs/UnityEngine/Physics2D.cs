@@ -183,7 +183,7 @@ namespace UnityEngine
 			{
 				bool kind;
 				if (now.TryGetValue(pair.Key, out kind) && kind == pair.Value) continue;
-				if (pair.Key.Item1.gameObject && pair.Key.Item2.gameObject && !pair.Key.Item1.gameObject.destroyed && !pair.Key.Item2.gameObject.destroyed)
+				if (pair.Key.Item1.gameObject && pair.Key.Item2.gameObject)
 					Message(pair.Key.Item1, pair.Key.Item2, pair.Value ? "OnTriggerExit2D" : "OnCollisionExit2D", pair.Value);
 			}
 			foreach (var pair in now)
