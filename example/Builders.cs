@@ -23,16 +23,15 @@ public static partial class Scenes
 	}
 
 	/// <summary>Camera, jukebox and the rest, plus the custom cursor, the dummy mouse and a fade.</summary>
-	static GameObject BuildMenuCommon()
+	static void BuildMenuCommon()
 	{
-		GameObject cam = BuildCommon();
+		BuildCommon();
 		Cursor cursor = Make("Cursor", null, typeof(SpriteRenderer)).AddComponent<Cursor>();
 		cursor.trail = StandIn.Prefab(() => Make("Cursor Trail", null, typeof(SpriteRenderer), typeof(FollowCursor)));
 		GameObject mouse = Box("Dummy Mouse", null, Vector3.zero, new Vector2(0.2f, 0.2f), true, typeof(DummyMouse));
 		mouse.tag = "DummyMouse";
 		mouse.AddComponent<Rigidbody2D>().isKinematic = true;
 		Make("Fade", null, typeof(SpriteRenderer), typeof(Util_GoMain)).GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
-		return cam;
 	}
 
 	static _MainMenuController Menu(string name, GameObject parent, params string[] buttons)
