@@ -83,18 +83,18 @@ public static partial class Scenes
 		GameObject confirm = Make("Clear Data Menu", null);
 		ButtonsManager manager = confirm.AddComponent<ButtonsManager>();
 		manager.list_BtnsPre = new System.Collections.Generic.List<GameObject>();
-		manager.list_BtnsPre.Add(DialogButton("No", "FunctionOne", checks));
-		manager.list_BtnsPre.Add(DialogButton("Yes", "FunctionTwo", checks));
+		manager.list_BtnsPre.Add(DialogButton("No", "FunctionOne", checks, -1.5f));
+		manager.list_BtnsPre.Add(DialogButton("Yes", "FunctionTwo", checks, 1.5f));
 		confirm.SetActive(false);
 		main.clearDataMenu = confirm;
 	}
 
-	/// <summary>A ButtonHandler prefab that sends its message to the manager object.</summary>
-	public static GameObject DialogButton(string name, string message, GameObject manager)
+	/// <summary>A ButtonHandler prefab at x that sends its message to the manager object.</summary>
+	public static GameObject DialogButton(string name, string message, GameObject manager, float x)
 	{
 		return StandIn.Prefab(() =>
 		{
-			ButtonHandler handler = Make(name, null, typeof(SpriteRenderer)).AddComponent<ButtonHandler>();
+			ButtonHandler handler = Box(name, null, new Vector3(x, 0, 0), new Vector2(2, 0.6f), true, typeof(SpriteRenderer)).AddComponent<ButtonHandler>();
 			handler.functionMessage = message;
 			handler.managerGO = manager;
 			return Fill(handler.gameObject);
@@ -139,8 +139,8 @@ public static partial class Scenes
 		GameObject quit = Make("Quit Confirmation", null, typeof(GOQuitGame));
 		ButtonsManager manager = quit.AddComponent<ButtonsManager>();
 		manager.list_BtnsPre = new System.Collections.Generic.List<GameObject>();
-		manager.list_BtnsPre.Add(DialogButton("Back", "FunctionOne", quit));
-		manager.list_BtnsPre.Add(DialogButton("Main Menu", "FunctionTwo", quit));
+		manager.list_BtnsPre.Add(DialogButton("Back", "FunctionOne", quit, -1.5f));
+		manager.list_BtnsPre.Add(DialogButton("Main Menu", "FunctionTwo", quit, 1.5f));
 		game.quitScreen = quit;
 
 		// The player's scripts run after the game controller's and before the level controller's,
@@ -175,6 +175,9 @@ public static partial class Scenes
 		GameObject player = Box("Player", null, new Vector3(0, 1, 0), new Vector2(1, 1), false,
 			typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(AudioSource));
 		player.tag = "Player";
+		// Mass 0.4: the jump's force of 300 over a frame of 1/60 s gives 12.5 units a second, which
+		// rises about 2 units against the player's gravity scale of 4, over a platform 1.5 up.
+		player.rigidbody2D.mass = 0.4f;
 		PlayerBehaviour behaviour = player.AddComponent<PlayerBehaviour>();
 		behaviour.layerMask = 1 << Ground;
 		behaviour.jumpAud = Sound<JumpSFX>("Jump");
@@ -199,7 +202,7 @@ public static partial class Scenes
 			new StandIn.Key(0.6f, null, 0f), new StandIn.Key(1f, "charaSprite_idle", 1f));
 
 		Box("CheckClimb", player, new Vector3(0, 1, 0), new Vector2(0.5f, 0.9f), true, typeof(ClimbBehaviour), typeof(AudioSource));
-		Box("Head", player, new Vector3(0, 1.55f, 0), new Vector2(0.6f, 0.2f), true, typeof(PlayerHead));
+		Box("Head", player, new Vector3(0, 1.375f, 0), new Vector2(0.6f, 0.75f), true, typeof(PlayerHead));
 		return player;
 	}
 
@@ -222,6 +225,11 @@ public static partial class Scenes
 		Box("Ladder", level, new Vector3(-6, 3, 0), new Vector2(1, 6), true, typeof(SpriteRenderer)).tag = "Ladder";
 		Box("Laddertop", level, new Vector3(-6, 6.5f, 0), new Vector2(1, 0.5f), true).tag = "Laddertop";
 		Box("Checkpoint", level, new Vector3(8, 1, 0), new Vector2(1, 2), true, typeof(AudioSource), typeof(Checkpoint));
+		// A sign whose box opens while the player stands at it and closes after he leaves.
+		DialougeBox sign = Box("Sign", level, new Vector3(2, 0.5f, 0), new Vector2(1, 1), true, typeof(SpriteRenderer), typeof(DialougeBox)).GetComponent<DialougeBox>();
+		sign.diagBox = Make("Dialog Box", sign.gameObject, typeof(SpriteRenderer), typeof(Animator));
+		sign.diagBox.transform.localPosition = new Vector3(0, 2, 0);
+		StandIn.Clip(sign.diagBox.GetComponent<Animator>(), new StandIn.Key(0, "box_closed", 0), new StandIn.Key(0.25f, "box_open", 1));
 		Box("Health Chip", level, new Vector3(4, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Health Chip";
 		Box("Timer Chip", level, new Vector3(6, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Timer Chip";
 		PatrolEnemy(level, new Vector3(35, 0.5f, 0));

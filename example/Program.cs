@@ -2,8 +2,9 @@
 // given as arguments, and prints what happens.
 //
 //   dotnet run --project example -- [--data DIR] STEP...
-//   STEP: a key name (KeyCode) tapped for one frame; KEY*N held for N frames; a number N waits N
-//   frames. Frames are 1/60 s.
+//   STEP: a key name (KeyCode, Mouse0 for the mouse button) tapped for one frame; KEY*N held for
+//   N frames; a number N waits N frames; mouse:X,Y moves the mouse over the world point X,Y.
+//   Frames are 1/60 s.
 using System;
 using System.IO;
 using UnityEngine;
@@ -26,6 +27,13 @@ public static class Program
 			string step = args[a];
 			int frames;
 			if (int.TryParse(step, out frames)) { watch.Frames(frames); continue; }
+			if (step.StartsWith("mouse:"))
+			{
+				string[] xy = step.Substring(6).Split(',');
+				Console.WriteLine("mouse over " + xy[0] + ", " + xy[1]);
+				StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0)));
+				continue;
+			}
 			string[] parts = step.Split('*');
 			KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[0], true);
 			frames = parts.Length > 1 ? int.Parse(parts[1]) : 1;
@@ -39,12 +47,26 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>Prints scene and level loads, the saved level, a quit, and the player every second.</summary>
+	/// <summary>
+	/// Prints scene and level loads, the saved level, a quit, the player every second and at the top
+	/// of a rise, and changes of the dialog buttons (while shown), the dialog box, the quit
+	/// confirmation and the cinematic's sound effects.
+	/// </summary>
 	class Watch
 	{
 		int scene = -1, level, saved = -1;
 		bool quit, paused;
 		string sound = "";
+		float rising;
+		readonly System.Collections.Generic.Dictionary<string, string> shown = new System.Collections.Generic.Dictionary<string, string>();
+
+		void Show(string what, string state)
+		{
+			string last;
+			if (shown.TryGetValue(what, out last) && last == state) return;
+			shown[what] = state;
+			Console.WriteLine(what + ": " + state);
+		}
 
 		public void Frames(int n)
 		{
@@ -83,7 +105,18 @@ public static class Program
 			if (game && game.GetComponent<GameController>().isPaused != paused)
 				Console.WriteLine((paused = !paused) ? "paused" : "unpaused");
 			if (game && game.GetComponent<GameController>().isOnGameOver && StandIn.FrameCount % 60 == 0) Console.WriteLine("game over: Return retries");
+			if (game) Show("quit confirmation", game.GetComponent<GameController>().isGameOverQuit ? "shown" : "hidden");
+			foreach (GameObject go in StandIn.Objects)
+			{
+				if (go.GetComponent<ButtonHandler>() && go.activeInHierarchy) Show(go.name, go.GetComponent<SpriteRenderer>().sprite.name);
+				if (go.GetComponent<DialougeBox>()) Show("dialog box", go.GetComponent<DialougeBox>().diagBox.GetComponent<SpriteRenderer>().sprite.name);
+				if (go.GetComponent<Util_SFXPlayer>() && go.audio.isPlaying) Show("sound effect", "playing");
+				else if (go.GetComponent<Util_SFXPlayer>()) Show("sound effect", "done");
+			}
 			GameObject player = GameObject.Find("Player");
+			if (player && rising > 0 && player.rigidbody2D.velocity.y <= 0)
+				Console.WriteLine(string.Format("player at the top of a rise: {0}", player.transform.position));
+			rising = player ? player.rigidbody2D.velocity.y : 0;
 			if (player && StandIn.FrameCount % 60 == 0)
 				Console.WriteLine(string.Format("t={0,5:F1}s player at {1} health {2} state {3}", StandIn.FrameCount / 60f,
 					player.transform.position, player.GetComponent<PlayerStatus>().currentHealth, player.GetComponent<PlayerBehaviour>().state));

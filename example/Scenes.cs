@@ -64,6 +64,15 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>The screen point of a world point, for the main camera.</summary>
+	public static Vector3 ScreenPoint(Vector3 world)
+	{
+		Camera cam = Camera.main;
+		Vector3 c = cam.transform.position;
+		float h = cam.orthographicSize, w = h * Screen.width / Screen.height;
+		return new Vector3(((world.x - c.x) / w + 1) / 2 * Screen.width, ((world.y - c.y) / h + 1) / 2 * Screen.height, 0);
+	}
+
 	/// <summary>
 	/// Every GameObject, Sprite and AudioClip field that a script of this tree leaves empty gets a
 	/// blank prefab, sprite or clip, and so does every sprite renderer without a sprite.

@@ -24,12 +24,6 @@ public class PlayerHead : MonoBehaviour {
     }
     void OnTriggerEnter2D(Collider2D collider)
     {
-        if (collider.gameObject.tag == "Platform")
-        {
-            // Any platform contact zeroes the parent body's velocity, stopping upward motion
-            // before the pass-through check below.
-            transform.parent.gameObject.rigidbody2D.velocity = new Vector2(0, 0);
-        }
         // A platform only becomes passable while the player is airborne, so jumping from below
         // goes through it but standing on it does not.
         if (collider.gameObject.tag == "Platform" && !player.GetComponent<PlayerBehaviour>().onGround && collider.gameObject.GetComponent<BoxCollider2D>() != null)

@@ -66,14 +66,18 @@ public class EndingTests : Game
 		Assert.False(credit);
 		Assert.False(bullet);
 
-		GameObject box = Scenes.Make("Dialog", null, typeof(Animator));
+		GameObject box = Scenes.Make("Dialog", null, typeof(SpriteRenderer), typeof(Animator));
+		StandIn.Clip(box.GetComponent<Animator>(), new StandIn.Key(0, "box_closed", 0), new StandIn.Key(0.1f, "box_open", 1));
+		SpriteRenderer sprite = box.GetComponent<SpriteRenderer>();
 		DialougeBox dialog = Scenes.Box("Sign", null, new Vector3(4, 0.5f, 0), new Vector2(1, 1), true, typeof(DialougeBox)).GetComponent<DialougeBox>();
 		dialog.diagBox = box;
-		Frames(2);
-		Assert.Equal(0f, box.GetComponent<Animator>().speed);
+		Frames(30);
+		Assert.Equal("box_closed", sprite.sprite.name);
 		Hold(KeyCode.RightArrow, 45);
-		Assert.Equal(1f, box.GetComponent<Animator>().speed);
+		Assert.Equal("box_open", sprite.sprite.name);
+		Assert.Equal(1f, sprite.color.a);
 		Hold(KeyCode.RightArrow, 30);
-		Assert.Equal(-1f, box.GetComponent<Animator>().speed);
+		Assert.Equal("box_closed", sprite.sprite.name);
+		Assert.Equal(0f, sprite.color.a);
 	}
 }

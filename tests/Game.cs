@@ -54,15 +54,6 @@ public abstract class Game : IDisposable
 		StandIn.Step();
 	}
 
-	/// <summary>The screen point of a world point, for the main camera.</summary>
-	protected static Vector3 ScreenPoint(Vector3 world)
-	{
-		Camera cam = Camera.main;
-		Vector3 c = cam.transform.position;
-		float h = cam.orthographicSize, w = h * Screen.width / Screen.height;
-		return new Vector3(((world.x - c.x) / w + 1) / 2 * Screen.width, ((world.y - c.y) / h + 1) / 2 * Screen.height, 0);
-	}
-
 	protected static GameObject Find(string name) { return GameObject.Find(name); }
 	protected static int Count(string name) { return System.Linq.Enumerable.Count(StandIn.Objects, go => go.name == name); }
 	protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }

@@ -33,18 +33,22 @@ public class HelperTests : Game
 	[Fact]
 	public void SpriteButtonsSwapSpritesOnMouseEvents()
 	{
-		Play();
-		GameObject button = Scenes.Make("Start Sprite", null, typeof(SpriteRenderer), typeof(btnStart));
+		StandIn.Load(Scenes.HowToPlay);
+		GameObject button = Scenes.Box("Start Sprite", null, new Vector3(-6, -3, 0), new Vector2(2, 1), false, typeof(SpriteRenderer), typeof(btnStart));
 		Scenes.Fill(button);
 		Frames(1);
 		SpriteRenderer sprite = button.GetComponent<SpriteRenderer>();
-		button.SendMessage("OnMouseEnter");
+		StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(-6, -3, 0)));
+		Frames(1);
 		Assert.Equal("hoverSpr", sprite.sprite.name);
-		button.SendMessage("OnMouseDown");
+		StandIn.Press(KeyCode.Mouse0);
+		Frames(1);
 		Assert.Equal("clickSpr", sprite.sprite.name);
-		button.SendMessage("OnMouseUp");
+		StandIn.Release(KeyCode.Mouse0);
+		Frames(1);
 		Assert.Equal("hoverSpr", sprite.sprite.name);
-		button.SendMessage("OnMouseExit");
+		StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(6, -3, 0)));
+		Frames(1);
 		Assert.Equal("normalSpr", sprite.sprite.name);
 	}
 }

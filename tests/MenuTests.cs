@@ -46,7 +46,7 @@ public class MenuTests : Game
 	{
 		StandIn.Load(Scenes.MainMenu);
 		Frames(2);
-		StandIn.MoveMouse(ScreenPoint(Find("Tutorial").transform.position));
+		StandIn.MoveMouse(Scenes.ScreenPoint(Find("Tutorial").transform.position));
 		Frames(3);
 		Assert.True(Find<btnGeneric>("Tutorial").useMouse);
 		Assert.True(Focused("Tutorial"));
@@ -167,8 +167,12 @@ public class MenuTests : Game
 
 		Find("Main Controller").SendMessage("ClearData");
 		Frames(2);
-		Tap(KeyCode.UpArrow);
-		Tap(KeyCode.Return);
+		StandIn.MoveMouse(Scenes.ScreenPoint(yes.transform.position));
+		Frames(2);
+		Assert.Equal("spr_Focused", yes.GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal("spr_Idle", no.GetComponent<SpriteRenderer>().sprite.name);
+		StandIn.Press(KeyCode.Mouse0);
+		Frames(1);
 		Assert.Equal(0, DataControl.dataControl.level);
 	}
 
@@ -177,7 +181,7 @@ public class MenuTests : Game
 	{
 		StandIn.Load(Scenes.MainMenu);
 		Frames(2);
-		StandIn.MoveMouse(ScreenPoint(new Vector3(1, 1, 0)));
+		StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(1, 1, 0)));
 		Frames(1);
 		Assert.Equal(1.3f, Find("Cursor").transform.position.x, 3);
 		Assert.Equal(0.7f, Find("Cursor").transform.position.y, 3);
@@ -190,7 +194,7 @@ public class MenuTests : Game
 		Assert.Equal(1, Count("Cursor"));
 		Assert.Equal(1, Count("Cursor Trail(Clone)"));
 
-		StandIn.MoveMouse(ScreenPoint(new Vector3(-2, 0, 0)));
+		StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(-2, 0, 0)));
 		Frames(1);
 		Assert.Equal(-1.7f, Find("Cursor").transform.position.x, 3);
 

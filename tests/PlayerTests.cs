@@ -42,17 +42,21 @@ public class PlayerTests : Game
 	}
 
 	[Fact]
-	public void HeadMakesAPlatformAboveFallThroughOnlyWhileAirborne()
+	public void AJumpGoesUpThroughAPlatformAndLandsOnIt()
 	{
 		Play();
-		GameObject above = Platform("Above", Player.transform.position + new Vector3(0, 0.95f, 0), new Vector2(3, 0.5f));
+		GameObject above = Platform("Above", new Vector3(0, 1.4f, 0), new Vector2(3, 0.2f));
 		Frames(5);
 		Assert.False(above.collider2D.isTrigger);
 
-		Tap(KeyCode.Space);
+		StandIn.Press(KeyCode.Space);
+		Frames(3);
+		StandIn.Release(KeyCode.Space);
 		Assert.True(above.collider2D.isTrigger);
 		Frames(60);
 		Assert.False(above.collider2D.isTrigger);
+		Assert.Equal(2f, Player.transform.position.y, 2);
+		Assert.True(Behaviour.onGround);
 	}
 
 	[Fact]

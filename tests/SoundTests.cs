@@ -80,8 +80,15 @@ public class SoundTests : Game
 		Assert.Contains("BGM_MainMenu", jukebox.CheckCurrentClip());
 		jukebox.audio.volume = 0.5f;
 		Frames(1);
-		Assert.Equal(0.5f, Find("SFX Player").audio.volume);
-		StandIn.Run(8.3f);
+		AudioSource effects = Find("SFX Player").audio;
+		Assert.Equal(0.5f, effects.volume);
+		Assert.False(effects.isPlaying);
+		StandIn.Run(1f);
+		Assert.True(effects.isPlaying);
+		Assert.Null(effects.clip);
+		StandIn.Run(0.55f);
+		Assert.False(effects.isPlaying);
+		StandIn.Run(6.75f);
 		Assert.Contains("BGM_MainMenu", jukebox.CheckCurrentClip());
 		StandIn.Run(0.2f);
 		Assert.Contains("BGM_NormalLevel", jukebox.CheckCurrentClip());

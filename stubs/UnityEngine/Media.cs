@@ -12,18 +12,19 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		float playingUntil = -1;
+		float playingUntil = -1, oneShotUntil = -1;
 
 		public AudioClip clip;
 		public float volume = 1;
 		public bool mute;
 		public bool loop;
 
-		public bool isPlaying { get { return playingUntil >= 0 && (loop || Time.unscaledTime < playingUntil); } }
+		// A one-shot plays beside the source's clip, without changing it, for the length of its own.
+		public bool isPlaying { get { return (playingUntil >= 0 && (loop || Time.unscaledTime < playingUntil)) || Time.unscaledTime < oneShotUntil; } }
 
 		public void Play() { playingUntil = clip ? Time.unscaledTime + clip.length : -1; }
-		public void Stop() { playingUntil = -1; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void Stop() { playingUntil = -1; oneShotUntil = -1; }
+		public void PlayOneShot(AudioClip clip) { if (clip) oneShotUntil = Math.Max(oneShotUntil, Time.unscaledTime + clip.length); }
 	}
 
 	public class Sprite : Object { }
@@ -91,6 +92,8 @@ namespace UnityEngine
 		internal Dictionary<string, StandIn.Key[]> clips = new Dictionary<string, StandIn.Key[]>();
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		HashSet<string> triggers = new HashSet<string>(), wasOn = new HashSet<string>();
+		// The entry clip, which the animator plays from the start with no parameter.
+		internal const string Entry = "";
 		string playing;
 		float clipTime;
 
@@ -100,8 +103,8 @@ namespace UnityEngine
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 		public void SetTrigger(string name) { triggers.Add(name); }
 
-		// Starts the host's clip for a trigger just set or a bool just turned on, and plays the
-		// current clip at speed: its key frames set the sprite and alpha.
+		// Starts the host's clip for a trigger just set or a bool just turned on, else the entry clip,
+		// and plays the current clip at speed: its key frames set the sprite and alpha.
 		internal void Advance(float dt)
 		{
 			foreach (string name in clips.Keys)
@@ -111,10 +114,13 @@ namespace UnityEngine
 				if (on) wasOn.Add(name); else wasOn.Remove(name);
 			}
 			triggers.Clear();
+			if (playing == null && clips.ContainsKey(Entry)) playing = Entry;
 			SpriteRenderer sr = GetComponent<SpriteRenderer>();
 			if (playing == null || !sr) return;
-			clipTime = Math.Max(0, clipTime + dt * speed);
-			foreach (StandIn.Key k in clips[playing])
+			StandIn.Key[] keys = clips[playing];
+			// A negative speed plays backwards; the clip holds at its start and at its last key.
+			clipTime = Mathf.Clamp(clipTime + dt * speed, 0, keys[keys.Length - 1].time);
+			foreach (StandIn.Key k in keys)
 			{
 				if (k.time > clipTime) continue;
 				if (k.sprite != null && (!sr.sprite || sr.sprite.name != k.sprite)) sr.sprite = new Sprite { name = k.sprite };

@@ -14,7 +14,7 @@ namespace UnityEngine
 		public float gravityScale = 1;
 		public bool isKinematic;
 		public bool fixedAngle;
-		internal float mass = 1;
+		public float mass = 1;
 
 		public void AddForce(Vector2 force) { velocity += force * Time.deltaTime / mass; }
 		public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0; }
@@ -138,7 +138,7 @@ namespace UnityEngine
 			return near <= far;
 		}
 
-		static List<Collider2D> Colliders()
+		internal static List<Collider2D> Colliders()
 		{
 			List<Collider2D> list = new List<Collider2D>();
 			foreach (GameObject go in PlayerLoop.objects)

@@ -94,6 +94,9 @@ namespace UnityEngine
 		/// <summary>Gives an animator the clip that a trigger or bool of that name plays.</summary>
 		public static void Clip(Animator animator, string parameter, params Key[] keys) { animator.clips[parameter] = keys; }
 
+		/// <summary>Gives an animator the clip that it plays from entry, with no parameter.</summary>
+		public static void Clip(Animator animator, params Key[] keys) { animator.clips[Animator.Entry] = keys; }
+
 		/// <summary>Gives a legacy animation the length of the clip it plays from now.</summary>
 		public static void Clip(Animation animation, float length) { animation.length = length; animation.startedAt = Time.time; }
 
