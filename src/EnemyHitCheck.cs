@@ -142,8 +142,7 @@ public class EnemyHitCheck : MonoBehaviour
         }
 
 
-        // Tests exactly zero, so the death only plays when health lands on 0.
-        if (gameObject.GetComponent<EnemyHealth>().curHealth == 0)
+        if (gameObject.GetComponent<EnemyHealth>().curHealth <= 0)
         {
             if (!isPlayed)
             {
@@ -202,9 +201,7 @@ public class EnemyHitCheck : MonoBehaviour
                 go.renderer.sortingLayerName = "ForeGround";
 
                 Destroy(collision.gameObject);
-                // Solid collisions from reflected bullets lower the local copy only, which
-                // EnemyHealth never reads.
-                enemyHealth -= 1;
+                gameObject.GetComponent<EnemyHealth>().curHealth -= 1;
             }
 
         }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The boss arena's wall: the player entering its trigger starts the boss event.
+/// The boss arena's wall: the player entering its trigger starts the boss event, which ends when
+/// the wall goes.
 /// </summary>
 public class EventController : MonoBehaviour
 {
@@ -13,6 +14,15 @@ public class EventController : MonoBehaviour
 		{
 			eventCheck = true;
 			Camera.main.GetComponent<PlayerCamera> ().eventMode = true;
+		}
+	}
+
+	// The wall goes when its fight is over, and the event ends with it.
+	void OnDestroy ()
+	{
+		if (eventCheck && Camera.main)
+		{
+			Camera.main.GetComponent<PlayerCamera> ().eventMode = false;
 		}
 	}
 }

@@ -204,7 +204,8 @@ public class PlayerCamera : MonoBehaviour
             }
             else
             {
-
+                // The UFO's crash has cleared the rocks: the view goes back to the player.
+                ReturnToNormal2();
             }
             if (!secondBoss)
             {

@@ -205,6 +205,10 @@ public class BossTests : Game
 		Assert.False(rocks);
 		Survive(5f);
 		Assert.False(big);
+		Assert.False(Camera.main.GetComponent<PlayerCamera>().eventMode);
+		float x = Player.transform.position.x;
+		Hold(KeyCode.RightArrow, 60);
+		Assert.True(Player.transform.position.x > x + 2);
 		NoErrors();
 	}
 
@@ -239,6 +243,10 @@ public class BossTests : Game
 		StandIn.Run(11f);
 		Assert.False(boss);
 		Assert.False(wall);
+		Assert.False(Camera.main.GetComponent<PlayerCamera>().eventMode);
+		float x = Player.transform.position.x;
+		Hold(KeyCode.RightArrow, 60);
+		Assert.True(Player.transform.position.x > x + 2);
 		NoErrors();
 	}
 

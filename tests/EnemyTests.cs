@@ -47,10 +47,10 @@ public class EnemyTests : Game
 		Assert.Equal(0.666f, Mathf.Abs(health.hpObj.transform.localScale.x), 3);
 
 		StandIn.Press(KeyCode.D);
-		Frames(110);
-		StandIn.Release(KeyCode.D);
-		Assert.Equal(0, health.curHealth);
+		Until(() => health.curHealth == 0, 200);
 		Frames(90);
+		StandIn.Release(KeyCode.D);
+		Assert.True(health.curHealth < 0);
 		Assert.False(enemy);
 	}
 
@@ -64,6 +64,13 @@ public class EnemyTests : Game
 		Frames(2);
 		Assert.Equal("PlayerBullet", bullet.tag);
 		Assert.False(bullet.collider2D.isTrigger);
+
+		GameObject guard = Scenes.Fill(Scenes.StaticEnemy(null, new Vector3(-5, 0.5f, 0)));
+		Frames(2);
+		bullet.transform.position = guard.transform.position + new Vector3(0.4f, 0, 0);
+		Frames(2);
+		Assert.False(bullet);
+		Assert.Equal(2, guard.GetComponent<EnemyHealth>().curHealth);
 	}
 
 	[Fact]
