@@ -56,7 +56,7 @@ public static partial class Scenes
 		BuildMenuCommon();
 		_MainMenuController menu = Menu("_MainMenuController", null, "Start", "Tutorial", "Options", "Quit");
 		menu.mainSort = true;
-		Button(menu, 0).levelToGo = Gameplay;
+		Button(menu, 0).levelToGo = Cinematic;
 		Button(menu, 1).levelToGo = HowToPlay;
 		Button(menu, 2).levelToGo = Options;
 		Button(menu, 3).quitType = true;
@@ -116,6 +116,17 @@ public static partial class Scenes
 		Util_CineAudio cine = Make("Cinematic", null, typeof(Util_CineAudio)).GetComponent<Util_CineAudio>();
 		cine.SFXplayer = player;
 		for (int i = 0; i < cine.timingArray.Length; i++) cine.timingArray[i] = 1f;
+
+		// The top word plays its clip for 3 s; then the image and the words show, and after 4 s a
+		// key fades on into the gameplay scene.
+		EndSceneWord words = Make("Cinematic Words", null, typeof(EndSceneWord)).GetComponent<EndSceneWord>();
+		words.topWord = Make("Top Word", null, typeof(SpriteRenderer), typeof(Animation));
+		StandIn.Clip(words.topWord.animation, 3f);
+		words.image = StandIn.Prefab(() => Make("Image", null, typeof(SpriteRenderer)));
+		words.words = StandIn.Prefab(() => Make("Words", null, typeof(SpriteRenderer)));
+		words.fadeGO = Make("Fade", null, typeof(SpriteRenderer), typeof(Util_GoMain));
+		words.fadeGO.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
+		words.fadeGO.GetComponent<Util_GoMain>().levelToGo = Gameplay;
 	}
 
 	public static void BuildGameplay()
@@ -206,24 +217,30 @@ public static partial class Scenes
 		return player;
 	}
 
-	/// <summary>Level N: ground on the Ground layer, a start point and an end point 16 + 4N units right.</summary>
+	/// <summary>
+	/// Level N: ground on the Ground layer, a start point and, 16 + 4N units right, an end point, or
+	/// on the last level the game's end.
+	/// </summary>
 	public static GameObject BuildLevel(int n)
 	{
 		GameObject level = Make("Level " + n, null);
-		GameObject ground = Box("Ground", level, new Vector3(20, -0.5f, 0), new Vector2(120, 1), false, typeof(SpriteRenderer));
-		ground.tag = "Platform";
-		ground.layer = Ground;
+		Floor("Ground", level, new Vector3(20, -0.5f, 0), new Vector2(120, 1));
 		Make("Start Point", level).tag = "Start Point";
 		level.transform.Find("Start Point").position = new Vector3(0, 1.5f, 0);
-		Box("End Point", level, new Vector3(16 + 4 * n, 1.5f, 0), new Vector2(1, 3), true).tag = "End Point";
+		if (n < 12) Box("End Point", level, new Vector3(16 + 4 * n, 1.5f, 0), new Vector2(1, 3), true).tag = "End Point";
+		else Box("The End", level, new Vector3(16 + 4 * n, 1.5f, 0), new Vector2(1, 3), true, typeof(SpriteRenderer), typeof(EndGame)).GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
 		if (n == 1) BuildLevelOneExtras(level);
 		return level;
 	}
 
 	static void BuildLevelOneExtras(GameObject level)
 	{
+		// The ladder leads up through a floor whose top is 6 up; the Laddertop on that floor ends the
+		// climb once the player is above its middle, so he lands on it.
 		Box("Ladder", level, new Vector3(-6, 3, 0), new Vector2(1, 6), true, typeof(SpriteRenderer)).tag = "Ladder";
-		Box("Laddertop", level, new Vector3(-6, 6.5f, 0), new Vector2(1, 0.5f), true).tag = "Laddertop";
+		Box("Laddertop", level, new Vector3(-6, 6.75f, 0), new Vector2(1, 0.5f), true).tag = "Laddertop";
+		Floor("Ladder Floor", level, new Vector3(-7, 5.75f, 0), new Vector2(4, 0.5f));
+		Floor("Platform", level, new Vector3(12, 1.4f, 0), new Vector2(3, 0.2f));
 		Box("Checkpoint", level, new Vector3(8, 1, 0), new Vector2(1, 2), true, typeof(AudioSource), typeof(Checkpoint));
 		// A sign whose box opens while the player stands at it and closes after he leaves.
 		DialougeBox sign = Box("Sign", level, new Vector3(2, 0.5f, 0), new Vector2(1, 1), true, typeof(SpriteRenderer), typeof(DialougeBox)).GetComponent<DialougeBox>();
@@ -233,7 +250,17 @@ public static partial class Scenes
 		Box("Health Chip", level, new Vector3(4, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Health Chip";
 		Box("Timer Chip", level, new Vector3(6, 0.5f, 0), new Vector2(0.5f, 0.5f), true, typeof(SpriteRenderer), typeof(PickUp)).tag = "Timer Chip";
 		PatrolEnemy(level, new Vector3(35, 0.5f, 0));
-		// Turned to face the start, so its cone looks right.
-		StaticEnemy(level, new Vector3(-20, 0.5f, 0)).transform.localScale = new Vector3(-1, 1, 1);
+		// Turned 180 degrees about y to face the start, so its cone looks right; the head's aim
+		// sets its world rotation, which then points the cone at the player.
+		StaticEnemy(level, new Vector3(-20, 0.5f, 0)).transform.rotation = Quaternion.Euler(0, 180, 0);
+	}
+
+	/// <summary>A platform on the Ground layer, which the player stands on.</summary>
+	public static GameObject Floor(string name, GameObject level, Vector3 position, Vector2 size)
+	{
+		GameObject floor = Box(name, level, position, size, false, typeof(SpriteRenderer));
+		floor.tag = "Platform";
+		floor.layer = Ground;
+		return floor;
 	}
 }

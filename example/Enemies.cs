@@ -26,7 +26,9 @@ public static partial class Scenes
 		GameObject model = Make("Head Model", enemy, typeof(SpriteRenderer));
 		model.transform.localPosition = new Vector3(0, 0.5f, 0);
 		GameObject head = Make("Head", model);
+		// The cone has a kinematic body of its own, so what crosses it is not a hit on the enemy.
 		GameObject cone = Box("VisionCone", head, head.transform.position + new Vector3(-3, 0, 0), new Vector2(6, 2), true, typeof(AudioSource));
+		cone.AddComponent<Rigidbody2D>().isKinematic = true;
 		EnemySight sight = cone.AddComponent<EnemySight>();
 		sight.alertSign = Make("Alert", cone, typeof(SpriteRenderer));
 		sight.Enemybullet = EnemyBullet();

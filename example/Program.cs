@@ -49,8 +49,8 @@ public static class Program
 
 	/// <summary>
 	/// Prints scene and level loads, the saved level, a quit, the player every second and at the top
-	/// of a rise, and changes of the dialog buttons (while shown), the dialog box, the quit
-	/// confirmation and the cinematic's sound effects.
+	/// of a rise, and changes of what the guards see, the dialog buttons (while shown), the dialog
+	/// box, the quit confirmation and the cinematic's words and sound effects.
 	/// </summary>
 	class Watch
 	{
@@ -109,6 +109,9 @@ public static class Program
 			foreach (GameObject go in StandIn.Objects)
 			{
 				if (go.GetComponent<ButtonHandler>() && go.activeInHierarchy) Show(go.name, go.GetComponent<SpriteRenderer>().sprite.name);
+				EnemySight sight = go.GetComponent<EnemySight>();
+				if (sight) Show(sight.transform.parent.parent.parent.name, sight.detected ? "sees the player" : "does not see the player");
+				if (go.GetComponent<EndSceneWord>()) Show("cinematic words", GameObject.Find("Words(Clone)") ? "shown" : "not yet");
 				if (go.GetComponent<DialougeBox>()) Show("dialog box", go.GetComponent<DialougeBox>().diagBox.GetComponent<SpriteRenderer>().sprite.name);
 				if (go.GetComponent<Util_SFXPlayer>() && go.audio.isPlaying) Show("sound effect", "playing");
 				else if (go.GetComponent<Util_SFXPlayer>()) Show("sound effect", "done");

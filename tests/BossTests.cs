@@ -216,6 +216,8 @@ public class BossTests : Game
 	public void TheWallsEventStartsTheChapterOneBossWhoseArmourGoesBeforeItsHealth()
 	{
 		Play();
+		// The arena holds the boss alone: level 1's patrol guard would come and block the way.
+		Object.Destroy(Find("Patrol Enemy"));
 		GameObject wall = Wall();
 		GameObject boss = Boss("Chapter 1 Boss", new Vector3(10, 5, 0), typeof(BossBehaviorChapter1), typeof(BossStats));
 		boss.GetComponent<BossBehaviorChapter1>().enemyBullet = Shot("Boss Bullet");

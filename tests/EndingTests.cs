@@ -9,45 +9,43 @@ using Object = UnityEngine.Object;
 public class EndingTests : Game
 {
 	[Fact]
-	public void EndWordsShowThenAKeyFadesToTheMainMenu()
+	public void StartLeadsThroughTheCinematicsWordsAndAKeyFadesOnToTheGameplay()
 	{
-		StandIn.Load(Scenes.HowToPlay);
-		GameObject top = Scenes.Make("Top Word", null, typeof(SpriteRenderer), typeof(Animation));
-		StandIn.Clip(top.animation, 2f);
-		GameObject fade = Scenes.Make("End Fade", null, typeof(SpriteRenderer), typeof(Util_GoMain));
-		fade.GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 0);
-		fade.GetComponent<Util_GoMain>().levelToGo = Scenes.MainMenu;
-		EndSceneWord words = Scenes.Make("End Words", null, typeof(EndSceneWord)).GetComponent<EndSceneWord>();
-		words.topWord = top;
-		words.fadeGO = fade;
-		words.image = StandIn.Prefab(() => Scenes.Make("End Image", null, typeof(SpriteRenderer)));
-		Scenes.Fill(words.gameObject);
-		StandIn.Run(1.5f);
-		Assert.Equal(0, Count("End Image(Clone)"));
+		StandIn.Load(Scenes.MainMenu);
+		Frames(2);
+		Tap(KeyCode.Return);
+		Assert.Equal(3, Application.loadedLevel);
+		StandIn.Run(2.5f);
+		Assert.Equal(0, Count("Image(Clone)"));
 		StandIn.Run(1f);
-		Assert.Equal(1, Count("End Image(Clone)"));
+		Assert.Equal(1, Count("Image(Clone)"));
+		Assert.Equal(1, Count("Words(Clone)"));
 
 		Tap(KeyCode.X);
 		Assert.DoesNotContain("FADING!", StandIn.Log);
-		StandIn.Run(2f);
+		StandIn.Run(1f);
 		Tap(KeyCode.X);
 		Assert.Contains("FADING!", StandIn.Log);
 		StandIn.Run(2.1f);
-		Assert.Equal(1f, fade.GetComponent<SpriteRenderer>().color.a);
-		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(1f, Find("Fade").GetComponent<SpriteRenderer>().color.a);
+		Assert.Equal(3, Application.loadedLevel);
 		StandIn.Run(1f);
-		Assert.Equal(0, Application.loadedLevel);
+		Assert.Equal(4, Application.loadedLevel);
+		NoErrors();
 	}
 
 	[Fact]
-	public void EndGameFadesInOverTheCameraAndQuits()
+	public void TheLastLevelsEndFadesInOverTheCameraAndQuits()
 	{
 		Play();
-		GameObject end = Scenes.Box("The End", null, new Vector3(2, 0.5f, 0), new Vector2(1, 2), true, typeof(SpriteRenderer), typeof(EndGame));
-		end.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
-		Hold(KeyCode.RightArrow, 30);
-		Assert.True(end.GetComponent<EndGame>().tbc);
-		StandIn.Run(15f);
+		Find<LevelSelection>("_LevelSelectionController").iCurrentLevel = 11;
+		StandIn.Press(KeyCode.RightArrow);
+		Until(() => Find("The End") && Find<EndGame>("The End").tbc, 1800);
+		StandIn.Release(KeyCode.RightArrow);
+		GameObject end = Find("The End");
+		Assert.Equal(12, Find<LevelSelection>("_LevelSelectionController").iCurrentLevel);
+		Assert.Equal(0f, end.GetComponent<SpriteRenderer>().color.a);
+		StandIn.Run(15.2f);
 		Assert.False(StandIn.QuitCalled);
 		Assert.Equal(Camera.main.transform.position.x, end.transform.position.x, 3);
 		Frames(110);

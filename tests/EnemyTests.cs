@@ -55,6 +55,29 @@ public class EnemyTests : Game
 	}
 
 	[Fact]
+	public void ABulletCrossingTheVisionConeIsNoHit()
+	{
+		Play();
+		GameObject guard = Scenes.Fill(Scenes.StaticEnemy(null, new Vector3(-6, 0.5f, 0)));
+		Frames(2);
+		GameObject bullet = (GameObject)Object.Instantiate(Player.GetComponent<PlayerShootingBehaviour>().bullet, new Vector3(-10, 1, 0), Quaternion.identity);
+		Frames(2);
+		Assert.True(bullet);
+		Assert.Equal(3, guard.GetComponent<EnemyHealth>().curHealth);
+	}
+
+	[Fact]
+	public void TheGuardOnTheLeftKeepsThePlayerInSightAndShootsHim()
+	{
+		Play();
+		Hold(KeyCode.LeftArrow, 240);
+		StandIn.Run(6f);
+		EnemySight sight = Sight(Find("Static Enemy"));
+		Assert.True(sight.playerIn);
+		Assert.True(Status.currentHealth < 100);
+	}
+
+	[Fact]
 	public void AReflectedBulletTurnsIntoThePlayersBullet()
 	{
 		Play();

@@ -72,10 +72,7 @@ public abstract class Game : IDisposable
 	/// <summary>A platform on the Ground layer, as the levels hold them.</summary>
 	protected static GameObject Platform(string name, Vector3 position, Vector2 size)
 	{
-		GameObject platform = Scenes.Box(name, null, position, size, false, typeof(SpriteRenderer));
-		platform.tag = "Platform";
-		platform.layer = Scenes.Ground;
-		return platform;
+		return Scenes.Floor(name, null, position, size);
 	}
 
 	protected static void NoErrors()

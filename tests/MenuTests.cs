@@ -27,7 +27,7 @@ public class MenuTests : Game
 
 		Tap(KeyCode.UpArrow);
 		Tap(KeyCode.Return);
-		Assert.Equal(4, Application.loadedLevel);
+		Assert.Equal(3, Application.loadedLevel);
 		NoErrors();
 	}
 

@@ -45,8 +45,8 @@ public class PlayerTests : Game
 	public void AJumpGoesUpThroughAPlatformAndLandsOnIt()
 	{
 		Play();
-		GameObject above = Platform("Above", new Vector3(0, 1.4f, 0), new Vector2(3, 0.2f));
-		Frames(5);
+		GameObject above = Find("Platform");
+		Hold(KeyCode.RightArrow, 144);
 		Assert.False(above.collider2D.isTrigger);
 
 		StandIn.Press(KeyCode.Space);
@@ -106,7 +106,11 @@ public class PlayerTests : Game
 
 		StandIn.Press(KeyCode.UpArrow);
 		Frames(150);
-		Assert.InRange(Player.transform.position.y, 5.6f, 6f);
+		StandIn.Release(KeyCode.UpArrow);
+		Frames(60);
+		Assert.Equal(6.5f, Player.transform.position.y, 2);
+		Assert.False(climb.canClimb);
+		Assert.True(Behaviour.onGround);
 		NoErrors();
 	}
 
