@@ -256,9 +256,9 @@ public static partial class Scenes
 	}
 
 	/// <summary>A platform on the Ground layer, which the player stands on.</summary>
-	public static GameObject Floor(string name, GameObject level, Vector3 position, Vector2 size)
+	public static GameObject Floor(string name, GameObject parent, Vector3 position, Vector2 size)
 	{
-		GameObject floor = Box(name, level, position, size, false, typeof(SpriteRenderer));
+		GameObject floor = Box(name, parent, position, size, false, typeof(SpriteRenderer));
 		floor.tag = "Platform";
 		floor.layer = Ground;
 		return floor;

@@ -113,8 +113,7 @@ public static class Program
 				if (sight) Show(sight.transform.parent.parent.parent.name, sight.detected ? "sees the player" : "does not see the player");
 				if (go.GetComponent<EndSceneWord>()) Show("cinematic words", GameObject.Find("Words(Clone)") ? "shown" : "not yet");
 				if (go.GetComponent<DialougeBox>()) Show("dialog box", go.GetComponent<DialougeBox>().diagBox.GetComponent<SpriteRenderer>().sprite.name);
-				if (go.GetComponent<Util_SFXPlayer>() && go.audio.isPlaying) Show("sound effect", "playing");
-				else if (go.GetComponent<Util_SFXPlayer>()) Show("sound effect", "done");
+				if (go.GetComponent<Util_SFXPlayer>()) Show("sound effect", go.audio.isPlaying ? "playing" : "done");
 			}
 			GameObject player = GameObject.Find("Player");
 			if (player && rising > 0 && player.rigidbody2D.velocity.y <= 0)

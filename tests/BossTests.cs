@@ -106,6 +106,15 @@ public class BossTests : Game
 		NoErrors();
 	}
 
+	/// <summary>After a fight: event mode is over and the player walks more than 2 units in a second.</summary>
+	static void AssertThePlayerWalksOn()
+	{
+		Assert.False(Camera.main.GetComponent<PlayerCamera>().eventMode);
+		float x = Player.transform.position.x;
+		Hold(KeyCode.RightArrow, 60);
+		Assert.True(Player.transform.position.x > x + 2);
+	}
+
 	/// <summary>Runs the fight for a while with the player kept alive, so time goes on.</summary>
 	static void Survive(float seconds)
 	{
@@ -205,10 +214,7 @@ public class BossTests : Game
 		Assert.False(rocks);
 		Survive(5f);
 		Assert.False(big);
-		Assert.False(Camera.main.GetComponent<PlayerCamera>().eventMode);
-		float x = Player.transform.position.x;
-		Hold(KeyCode.RightArrow, 60);
-		Assert.True(Player.transform.position.x > x + 2);
+		AssertThePlayerWalksOn();
 		NoErrors();
 	}
 
@@ -245,10 +251,7 @@ public class BossTests : Game
 		StandIn.Run(11f);
 		Assert.False(boss);
 		Assert.False(wall);
-		Assert.False(Camera.main.GetComponent<PlayerCamera>().eventMode);
-		float x = Player.transform.position.x;
-		Hold(KeyCode.RightArrow, 60);
-		Assert.True(Player.transform.position.x > x + 2);
+		AssertThePlayerWalksOn();
 		NoErrors();
 	}
 

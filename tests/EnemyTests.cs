@@ -13,7 +13,7 @@ public class EnemyTests : Game
 	public void PatrolEnemyTurnsAtTheLedgeSpotsThePlayerAndItsBulletsHurt()
 	{
 		Play();
-		Platform("Ledge", new Vector3(10, 5, 0), new Vector2(4, 0.5f));
+		Scenes.Floor("Ledge", null, new Vector3(10, 5, 0), new Vector2(4, 0.5f));
 		GameObject enemy = Scenes.Fill(Scenes.PatrolEnemy(null, new Vector3(10, 5.75f, 0)));
 		Frames(150);
 		Assert.Equal(8f, enemy.transform.position.x, 1);

@@ -69,12 +69,6 @@ public abstract class Game : IDisposable
 	protected static PlayerBehaviour Behaviour { get { return Player.GetComponent<PlayerBehaviour>(); } }
 	protected static PlayerStatus Status { get { return Player.GetComponent<PlayerStatus>(); } }
 
-	/// <summary>A platform on the Ground layer, as the levels hold them.</summary>
-	protected static GameObject Platform(string name, Vector3 position, Vector2 size)
-	{
-		return Scenes.Floor(name, null, position, size);
-	}
-
 	protected static void NoErrors()
 	{
 		Assert.DoesNotContain(StandIn.Log, line => line.StartsWith("Error: Exception"));

@@ -13,7 +13,7 @@ public class GameplayTests : Game
 	public void ASwitchesPlaneAndFadesTheOtherOneAndTabMergesWhileTheTimerLasts()
 	{
 		Play();
-		GameObject far = Platform("Far Plane", new Vector3(3, 3, 1), new Vector2(2, 0.5f));
+		GameObject far = Scenes.Floor("Far Plane", null, new Vector3(3, 3, 1), new Vector2(2, 0.5f));
 		far.AddComponent<FadeOff>();
 		Scenes.Fill(far);
 		GameObject mergeOnly = Scenes.Box("Merge Only", null, new Vector3(-3, 3, 0), new Vector2(2, 0.5f), false, typeof(SpriteRenderer), typeof(MergeOnlyBehavior));
@@ -94,7 +94,7 @@ public class GameplayTests : Game
 		GameObject cloud = Scenes.Make("Cloud", null, typeof(Parallax));
 		cloud.GetComponent<Parallax>().spd = 1;
 		cloud.GetComponent<Parallax>().endPoint = 100;
-		GameObject platform = Platform("Moving", new Vector3(10, 5, 0), new Vector2(2, 0.5f));
+		GameObject platform = Scenes.Floor("Moving", null, new Vector3(10, 5, 0), new Vector2(2, 0.5f));
 		platform.AddComponent<MovingPlatform>();
 		Frames(2);
 

@@ -63,14 +63,14 @@ public class PlayerTests : Game
 	public void MovingPlatformCarriesThePlayerAndDropPlatformFallsThenGoes()
 	{
 		Play();
-		GameObject moving = Platform("Moving", new Vector3(0, 3, 0), new Vector2(2, 0.5f));
+		GameObject moving = Scenes.Floor("Moving", null, new Vector3(0, 3, 0), new Vector2(2, 0.5f));
 		moving.AddComponent<MovingPlatform>().rightPos = 20;
 		Player.transform.position = new Vector3(0, 3.8f, 0);
 		Frames(60);
 		Assert.Equal(moving.transform.position.x, Player.transform.position.x, 0);
 		Assert.True(Player.transform.position.x > 2);
 
-		GameObject drop = Platform("Drop", new Vector3(-3, 3, 0), new Vector2(2, 0.5f));
+		GameObject drop = Scenes.Floor("Drop", null, new Vector3(-3, 3, 0), new Vector2(2, 0.5f));
 		drop.AddComponent<Rigidbody2D>().isKinematic = true;
 		drop.AddComponent<DropPlatform>();
 		Player.transform.position = new Vector3(-3, 3.8f, 0);
