@@ -194,7 +194,6 @@ public class EnemyHitCheck : MonoBehaviour
                 if (!isPlayed)
                 {
                     Instantiate(hitAud, Vector3.zero, Quaternion.identity);
-                    isPlayed = true;
                 }
 
                 GameObject go = Instantiate(destroyPS, collision.transform.position, Quaternion.identity) as GameObject;

@@ -94,6 +94,17 @@ public class EnemyTests : Game
 		Frames(2);
 		Assert.False(bullet);
 		Assert.Equal(2, guard.GetComponent<EnemyHealth>().curHealth);
+
+		for (int hit = 0; hit < 2; hit++)
+		{
+			bullet = (GameObject)Object.Instantiate(Scenes.EnemyBullet(), new Vector3(5, 3, 0), Quaternion.identity);
+			Frames(2);
+			bullet.transform.position = guard.transform.position + new Vector3(0.4f, 0, 0);
+			Frames(2);
+		}
+		Assert.Equal(0, guard.GetComponent<EnemyHealth>().curHealth);
+		Frames(90);
+		Assert.False(guard);
 	}
 
 	[Fact]
