@@ -166,7 +166,7 @@ public class BossBehavior : MonoBehaviour
         }
 
         // Spins one degree per frame while shooting and fires from every cannon each 0.1 seconds.
-        if (state == State.DefaultShooting)
+        if (state == State.DefaultShooting || state == State.EnragedShooting)
         {
             transform.Rotate(new Vector3(0, 0, 1) * 1f);
             if (timer > 0)

@@ -284,10 +284,9 @@ public class BossScorpionBehaviour : MonoBehaviour
         Instantiate(enrageSFX, transform.position, Quaternion.identity);
         ps = (GameObject) Instantiate(ps_enrage, transform.position, Quaternion.identity);
         ps.transform.parent = this.transform;
+        timer = 0f;
         while (state == State.Enrage)
         {
-            // timer is not reset on entry; it carries on from Idle, so the enrage may end sooner
-            // than 3 seconds.
             timer += Time.deltaTime;
             if (timer >= 3f)
             {
@@ -424,7 +423,7 @@ public class BossScorpionBehaviour : MonoBehaviour
         ScorpionAttack_5Shots();
         yield return new WaitForSeconds(thirdDelay);
         spreadCounter++;
-        if (spreadCounter == shotsToSpread)
+        if (spreadCounter >= shotsToSpread)
         {
             spreadCounter = 0;
             StartCoroutine("ScorpionAttack_SpreadShots");

@@ -49,7 +49,7 @@ public class BossStats : MonoBehaviour
         if (this.armor <= 0f)
         {
             this.bossHP -= damage;
-            Mathf.Floor(this.bossHP);
+            this.bossHP = Mathf.Floor(this.bossHP);
         }
         else
         {
@@ -60,7 +60,7 @@ public class BossStats : MonoBehaviour
     void ReduceBossArmor(float damage)
     {
         this.armor -= damage;
-        Mathf.Floor(this.armor);
+        this.armor = Mathf.Floor(this.armor);
         // Restarted on every armour hit, so it counts time since armour was last damaged.
         regenTimer = 0;
     }

@@ -93,8 +93,8 @@ public class BossUFOBehaviour : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// The B key deals 20 damage directly.
-		if(Input.GetKeyDown(KeyCode.B))
+		// In debug mode the B key deals 20 damage directly.
+		if(DEBUG_MODE && Input.GetKeyDown(KeyCode.B))
 		{
 			healthScript.TakeDamage(20f);
 		}

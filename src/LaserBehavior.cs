@@ -26,7 +26,7 @@ public class LaserBehavior : MonoBehaviour
         Vector3 laserPosition = transform.position;
         // The cast uses the positions stored last frame, so on the first frame both are zero and
         // the cast has no length.
-        hit = Physics2D.Raycast(laserPosition, (endPosition - startPosition), Vector3.Distance(endPosition, startPosition));
+        hit = Physics2D.Raycast(laserPosition, (endPosition - startPosition), Vector3.Distance(endPosition, startPosition), layermask);
 
         if (hit.collider != null)
         {
@@ -36,7 +36,7 @@ public class LaserBehavior : MonoBehaviour
             Debug.DrawLine(startPosition, hit.point, Color.red);
 
             //Second hit
-            hit = Physics2D.Raycast(hit.point + (hit.normal * 0.01f), updatedRaycastDirection, Mathf.Infinity);
+            hit = Physics2D.Raycast(hit.point + (hit.normal * 0.01f), updatedRaycastDirection, Mathf.Infinity, layermask);
             if (hit.collider != null)
             {
                 //Same process for the second and final reflection when applicable. If there was no reflection, this will leave the default direction from the start.

@@ -98,7 +98,7 @@ public class LaserBehaviour2 : MonoBehaviour {
         if (hit.collider != null)
         {
             // Objects named with "Fire" are ignored for length and damage, and the end cap is
-            // removed.
+            // removed, as it is when nothing is hit.
             if((hit.collider.gameObject.name).Contains("Fire") == false)
             {
                 // Both the player tag and anything named with "Head" count as the player for
@@ -139,6 +139,10 @@ public class LaserBehaviour2 : MonoBehaviour {
                 Destroy(end);
             }
             
+        }
+        else if(end != null)
+        {
+            Destroy(end);
         }
         
     }

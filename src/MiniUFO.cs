@@ -108,7 +108,7 @@ public class MiniUFO : MonoBehaviour {
 	}
 
 	void Update () {
-		if (Input.GetKeyDown(KeyCode.B)) 
+		if (DEBUG_MODE && Input.GetKeyDown(KeyCode.B)) 
 		{
 			healthScript.TakeDamage(20);
 		}
@@ -248,7 +248,7 @@ public class MiniUFO : MonoBehaviour {
 		StartCoroutine (RevertPos (false));
 
 		//fire here
-		StartCoroutine (MoveAndShoot ());
+		StartCoroutine ("MoveAndShoot");
 
 		while(state == State.Move)
 		{
@@ -286,6 +286,7 @@ public class MiniUFO : MonoBehaviour {
 		if(DEBUG_MODE) Debug.Log("Attack: Enter");
 
 		ReturnMid ();
+		currentPos = MID;
 		// Waits out the 2.5 s ReturnMid tween so the lasers switch on from the middle stop.
 		yield return new WaitForSeconds (2.5f);
 		ActivateBothLasers ();

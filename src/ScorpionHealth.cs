@@ -148,7 +148,7 @@ public class ScorpionHealth : MonoBehaviour
 	/// </summary>
 	public void TakeDamage(float dmg)
 	{
-		reducedHP = currentHP - dmg;
+		reducedHP -= dmg;
 	}
 
 	void ScaleHP()

@@ -124,7 +124,9 @@ public class StaticLaserBot : MonoBehaviour {
             if (bossChild && bossActivate)
             {
                 bossActivate = false;
+                timer = 0;
                 state = State.Charge;
+                anim.SetBool("isCharging", true);
             }
 
 

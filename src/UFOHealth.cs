@@ -159,9 +159,9 @@ public class UFOHealth : MonoBehaviour {
 
 	public void TakeDamage(float dmg)
 	{
-		// Sets a target below currentHP; ScaleHP then lowers currentHP toward it. A hit before the
-		// drain ends is taken from the current shown HP, not the target.
-		reducedHP = currentHP - dmg;
+		// Lowers the target; ScaleHP then lowers currentHP toward it, so a hit before the drain ends
+		// adds to the damage still to drain.
+		reducedHP -= dmg;
 	}
 
 	private void ScaleHP()

@@ -83,19 +83,26 @@ public class BossTests : Game
 		Assert.Contains("BGM_BossLevel", Util_AudioManager.jukebox.CheckCurrentClip());
 		Assert.True(Count("Energy Bolt(Clone)") >= 3);
 
+		// A second hit while the bar still drains adds to the first.
+		HitWithPlayerBullet(boss);
 		HitWithPlayerBullet(boss);
 		Frames(20);
-		Assert.Equal(95f, health.currentHP);
+		Assert.Equal(90f, health.currentHP);
 		StandIn.Run(5f);
 		Assert.True(shield.activateShield);
 		Assert.Equal("orb_Up", shield.topOrb.GetComponent<SpriteRenderer>().sprite.name);
 		HitWithPlayerBullet(boss);
 		Frames(20);
-		Assert.Equal(93f, health.currentHP);
+		Assert.Equal(88f, health.currentHP);
 
+		// Five rounds of the combo have passed when it enrages: the spread still comes after the
+		// next round.
+		Survive(19.5f);
 		health.TakeDamage(60);
 		Frames(40);
 		Assert.True(boss.transform.Find("Enrage Glow(Clone)"));
+		Survive(4f);
+		Assert.True(Count("Energy Bolt(Clone)") > 30);
 		health.TakeDamage(40);
 		Frames(40);
 		Assert.Equal(BossScorpionBehaviour.State.Death, scorpion.state);
@@ -185,6 +192,10 @@ public class BossTests : Game
 		Assert.Contains("BGM_BossLevel", Util_AudioManager.jukebox.CheckCurrentClip());
 		Survive(4f);
 		Assert.True(Count("Mini Bullet(Clone)") > 0);
+		HitWithPlayerBullet(mini);
+		HitWithPlayerBullet(mini);
+		Survive(1f);
+		Assert.Equal(80f, health.currentHP);
 
 		health.TakeDamage(200);
 		Survive(3f);
@@ -277,6 +288,11 @@ public class BossTests : Game
 		Assert.True(boss.transform.eulerAngles.z > 5);
 		GameObject bullet = GameObject.Find("Spinner Bullet(Clone)");
 		Assert.True(bullet.rigidbody2D.velocity.x < 0);
+		// At 30 health the next shooting phase is the enraged one, which fires too.
+		spinner.bossHealth = 30;
+		StandIn.Run(15.5f);
+		Assert.Equal(BossBehavior.State.EnragedShooting, spinner.state);
+		Assert.True(Count("Spinner Bullet(Clone)") > 0);
 		NoErrors();
 	}
 }

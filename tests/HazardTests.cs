@@ -59,6 +59,13 @@ public class HazardTests : Game
 		float health = Status.currentHealth;
 		Frames(10);
 		Assert.Equal(health, Status.currentHealth);
+		// A boss child idles until its boss activates it, then charges for the full time.
+		laser.bossChild = true;
+		StandIn.Run(1f);
+		laser.bossActivate = true;
+		Frames(2);
+		Assert.Equal(StaticLaserBot.State.Charge, laser.state);
+		Assert.True(laser.laserAnim.GetComponent<Animator>().GetBool("isCharging"));
 
 		GameObject always = Scenes.Make("Wall Laser", null, typeof(LaserBehaviour));
 		always.transform.position = new Vector3(-2, 0.5f, 0);
