@@ -161,7 +161,9 @@ public class EnemySight : MonoBehaviour
         {
             playerIn = false;
             canStop = true;
-            // After 4 seconds outside, detection ends unless re-entry cleared canStop.
+            // After 4 seconds outside, counted from the last exit, detection ends unless re-entry
+            // cleared canStop.
+            StopCoroutine("StopAlert");
             StartCoroutine("StopAlert");
         }
     }

@@ -25,14 +25,16 @@ public class HealthLowSFX : MonoBehaviour {
 			Destroy(this.gameObject);
 			PlayerStatus.onScreen = false;
 		}
-		// Bands: 16 to 30 is 0.4, 6 to 15 is 0.7, 1 to 5 is full; 31 to 40 keeps the 0.2 set in
-		// Start.
+		// Bands: 31 to 40 is the 0.2 set in Start, 16 to 30 is 0.4, 6 to 15 is 0.7, 1 to 5 is
+		// full.
 		if (playerStat.currentHealth <= 30 && playerStat.currentHealth > 15){
 			audio.volume = 0.4f; //adjust volume a tad	
 		} else if (playerStat.currentHealth <= 15 && playerStat.currentHealth > 5){
 			audio.volume = 0.7f; //adjust volume a tad
 		} else if (playerStat.currentHealth <= 5 && playerStat.currentHealth > 0){
 			audio.volume = 1f; //adjust volume a tad, max volume
+		} else if (playerStat.currentHealth > 30){
+			audio.volume = 0.2f;
 		}
 
 	}

@@ -58,8 +58,8 @@ public class LevelController : MonoBehaviour
 		}
 
 		// Advances only while the loading screen is waiting, so the swap happens behind it. The
-		// bound is checked before the number is incremented.
-		if (isAtEnd && loadScreen.isWaiting && currentLevel && lvlSelect.iCurrentLevel <= maxLevel) {
+		// bound is checked before the number is incremented, so no level follows the last.
+		if (isAtEnd && loadScreen.isWaiting && currentLevel && lvlSelect.iCurrentLevel < maxLevel) {
 				Destroy (currentLevel);
 				currentLevel = null;
 				lvlSelect.iCurrentLevel++;

@@ -61,9 +61,9 @@ public class MovingPlatform : MonoBehaviour {
 				}
 			}
 		}
-		// alwaysMove repeats the bounded step outside the pause check, so it keeps moving while
-		// paused and moves twice per frame otherwise.
-		if (alwaysMove && distanceBased) {
+		// alwaysMove repeats the bounded step when the pause check fails, so it keeps moving while
+		// paused.
+		else if (alwaysMove && distanceBased) {
 			tempPos = transform.position;
 			if (moveRight) {
 				if (transform.position.x < pos.x + rightPos) {

@@ -247,7 +247,7 @@ public class PlayerBehaviour : MonoBehaviour
     private void PauseCheck()
     {
         // Pausing sleeps the rigidbody and saves its velocity in currentVector. Unpausing restores
-        // that velocity before WakeUp, so a jump or fall continues where it stopped. This runs
+        // that velocity once before WakeUp, so a jump or fall continues where it stopped. This runs
         // every frame in every state, so pause works even while dying.
         pauseCheck = gameCtrl.isPaused;
         if (!gameCtrl.isPaused)
@@ -256,6 +256,7 @@ public class PlayerBehaviour : MonoBehaviour
             if (rigidbody2D.IsSleeping())
             {
                 rigidbody2D.velocity = currentVector;
+                currentVector = Vector2.zero;
                 rigidbody2D.WakeUp();
             }
         }

@@ -9,6 +9,7 @@ public class SuicideEnemy : MonoBehaviour {
 	private GameObject	player;
 	
 	public float 		patrolSpeed = 1.0f;
+	private float 		walkSpeed;
 	private float 		dashSpeed = 4.0f;
 
 	public float 		rotateSpeed = 55.0f;
@@ -46,6 +47,7 @@ public class SuicideEnemy : MonoBehaviour {
 	{
 		gameCtrl = GameObject.Find("_GameController").GetComponent<GameController>();
 		player = GameObject.Find("Player");
+		walkSpeed = patrolSpeed;
 		
 		theHead = transform.Find("Head Model");
 		visionCone = theHead.transform.Find("Head").transform.Find("VisionCone");
@@ -111,8 +113,8 @@ public class SuicideEnemy : MonoBehaviour {
 	{
 		if (visionCone.GetComponent<EnemySight>().detected)
 		{
-			// Overwrites patrolSpeed, so an inspector value is lost once the vision check runs; it
-			// returns to 1 when the player is not seen.
+			// Overwrites patrolSpeed; it returns to the inspector value when the player is not
+			// seen.
 			patrolSpeed = dashSpeed;
 			rigidbody2D.gravityScale = 1;
 			
@@ -120,7 +122,7 @@ public class SuicideEnemy : MonoBehaviour {
 		}
 		else
 		{
-			patrolSpeed = 1.0f;
+			patrolSpeed = walkSpeed;
 			rigidbody2D.fixedAngle = true;
 		}
 		

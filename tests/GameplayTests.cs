@@ -116,6 +116,17 @@ public class GameplayTests : Game
 		Assert.Equal(new Vector2(2, 0), drone.rigidbody2D.velocity);
 		Frames(10);
 		Assert.True(cloud.transform.position.x < cloudAt.x);
+
+		// A jump paused mid-air goes on once; the body sleeping at rest later wakes still.
+		Tap(KeyCode.Space);
+		Frames(3);
+		Tap(KeyCode.Escape);
+		Tap(KeyCode.Escape);
+		Frames(60);
+		float y = Player.transform.position.y;
+		Player.rigidbody2D.Sleep();
+		Frames(10);
+		Assert.Equal(y, Player.transform.position.y, 2);
 	}
 
 	[Fact]

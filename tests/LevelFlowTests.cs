@@ -40,6 +40,13 @@ public class LevelFlowTests : Game
 		Assert.Null(Find("Level 1(Clone)"));
 		Assert.False(loading.enabled);
 		Assert.Equal(0f, Find("Player").transform.position.x, 1);
+
+		// The end of the last level loads no level after it.
+		Find<LevelSelection>("_LevelSelectionController").iCurrentLevel = 12;
+		Hold(KeyCode.RightArrow, 360);
+		Until(() => cover.color.a == 1f, 120);
+		Frames(2);
+		Assert.Equal(12, Find<LevelSelection>("_LevelSelectionController").iCurrentLevel);
 		NoErrors();
 	}
 

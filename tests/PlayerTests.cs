@@ -64,7 +64,10 @@ public class PlayerTests : Game
 	{
 		Play();
 		GameObject moving = Scenes.Floor("Moving", null, new Vector3(0, 3, 0), new Vector2(2, 0.5f));
-		moving.AddComponent<MovingPlatform>().rightPos = 20;
+		MovingPlatform ride = moving.AddComponent<MovingPlatform>();
+		ride.rightPos = 20;
+		// One that moves on through pauses keeps the same speed while unpaused.
+		ride.alwaysMove = true;
 		Player.transform.position = new Vector3(0, 3.8f, 0);
 		Frames(60);
 		Assert.Equal(moving.transform.position.x, Player.transform.position.x, 0);
