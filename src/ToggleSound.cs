@@ -22,7 +22,7 @@ public class ToggleSound : MonoBehaviour {
 		
 		// Starts from the current audio state, so the icon matches what is already playing when
 		// the scene loads.
-		if(Util_AudioManager.jukebox.mute == true)
+		if(Util_AudioManager.jukebox && Util_AudioManager.jukebox.mute == true)
 			muteBGM = true;
 		else
 			muteBGM = false;

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Like btnOptions, but entering Down loads "HowToPlay".
+/// Like btnOptions, but entering Down loads "HowToPlay", and focus lifts only Idle to Hover, so a
+/// key press reaches Down.
 /// </summary>
 public class btnTutorial : MonoBehaviour 
 {
@@ -57,7 +58,7 @@ public class btnTutorial : MonoBehaviour
 	// Update is called once per frame
 	void LateUpdate () 
 	{	
-		if(focus == true && state != State.Hover && useMouse == false)
+		if(focus == true && state == State.Idle && useMouse == false)
 		{
 				state = State.Hover;
 		}

@@ -50,5 +50,15 @@ public class HelperTests : Game
 		StandIn.MoveMouse(Scenes.ScreenPoint(new Vector3(6, -3, 0)));
 		Frames(1);
 		Assert.Equal("normalSpr", sprite.sprite.name);
+
+		// A tutorial button with the keyboard's focus takes Return and opens how to play.
+		Play();
+		GameObject tutorial = Scenes.Make("Tutorial Button", null, typeof(SpriteRenderer), typeof(btnTutorial));
+		tutorial.GetComponent<btnTutorial>().focus = true;
+		Scenes.Fill(tutorial);
+		Frames(2);
+		Tap(KeyCode.Return);
+		Frames(1);
+		Assert.Equal(2, Application.loadedLevel);
 	}
 }

@@ -83,6 +83,15 @@ public class MenuTests : Game
 		Assert.True(MusicPlayer.isSFXOn);
 		Find<btnGeneric>("SFX Button").Toggle();
 		Assert.False(Find<ToggleSound>("SFX Icon").muteSFX);
+
+		// With no jukebox, a new icon still starts from the sound effects being on.
+		Object.Destroy(Util_AudioManager.jukebox.gameObject);
+		Util_AudioManager.jukebox = null;
+		Frames(1);
+		Scenes.Fill(Scenes.Make("SFX Icon 2", null, typeof(SpriteRenderer), typeof(ToggleSound)));
+		Frames(2);
+		Assert.True(MusicPlayer.isSFXOn);
+		NoErrors();
 	}
 
 	[Fact]
