@@ -7,12 +7,12 @@ public class BossWarning : MonoBehaviour
 
     private bool once = true;
 
-    public static BossWarning _test;
+    public static BossWarning instance;
 
     void Awake()
     {
         // The last instance to wake is the one reachable here.
-        _test = this;
+        instance = this;
     }
 
     void Update ()

@@ -143,7 +143,6 @@ public class CenterTurret : MonoBehaviour {
 		// Shots follow the barrel's current heading, not the player, so they miss while the turret
 		// is still turning.
 		float turretAngle = transform.rotation.eulerAngles.z * Mathf.Deg2Rad;
-		float bAngle = bulletAngle * Mathf.Deg2Rad;
 		Vector3 posL = turretL.transform.position;
 		Vector3 posR = turretR.transform.position;
 		GameObject projectileL = Instantiate(bullet, posL, Quaternion.identity) as GameObject;

@@ -88,22 +88,22 @@ public class MiniUFO : MonoBehaviour {
 		state = State.Prestart;
 		if (parentUFO && healthScript == null)
 		{
-			healthScript = parentUFO.GetComponent<UFOHealth>() as UFOHealth;
+			healthScript = parentUFO.GetComponent<UFOHealth>();
 		}
 		// The Prestart coroutine starts before the laser and parent lookups below; it only waits
 		// on startMini on its first frame, so those lookups finish before any state uses them.
 		NextState ();
 
 		if (laserLeft && laserLeftScript == null) {
-			laserLeftScript = laserLeft.GetComponent<StaticLaserBot>() as StaticLaserBot;
+			laserLeftScript = laserLeft.GetComponent<StaticLaserBot>();
 		}
 		if (laserRight && laserRightScript == null) {
-			laserRightScript = laserRight.GetComponent<StaticLaserBot>() as StaticLaserBot;
+			laserRightScript = laserRight.GetComponent<StaticLaserBot>();
 		}
 
 		if(parentUFO && parentScript == null)
 		{
-			parentScript = parentUFO.GetComponent<BossUFOBehaviour>() as BossUFOBehaviour;	
+			parentScript = parentUFO.GetComponent<BossUFOBehaviour>();	
 		}
 	}
 
@@ -363,8 +363,6 @@ public class MiniUFO : MonoBehaviour {
 	IEnumerator DeathState()
 	{
 		if(DEBUG_MODE) Debug.Log("Death: Enter");
-
-		GameObject cam = GameObject.FindGameObjectWithTag ("MainCamera");
 
 		DeathReturnMid ();
 		yield return new WaitForSeconds (2.5f);

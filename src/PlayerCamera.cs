@@ -80,7 +80,7 @@ public class PlayerCamera : MonoBehaviour
 	/// Set every frame by SpecialCameraCondition; when true, CameraMovement uses per-level widened
 	/// bounds instead of the plain ones.
 	/// </summary>
-	public static bool test;
+	public static bool expandCameraRange;
 	private bool panToMini;
 
 	// Use this for initialization
@@ -368,7 +368,7 @@ public class PlayerCamera : MonoBehaviour
             }
         }
         //old without camera special conditions added
-        if (!test)
+        if (!expandCameraRange)
         {
             Vector3 v3 = transform.position;
             v3.x = Mathf.Clamp(v3.x, minX, maxX);
@@ -379,7 +379,7 @@ public class PlayerCamera : MonoBehaviour
         {
             GameObject lvlSelect = GameObject.Find("_LevelSelectionController");
             // Per-level bound tweaks, in world units, added to the plain bounds; levels other than
-            // 6, 7 and 11 are left unclamped while test is true.
+            // 6, 7 and 11 are left unclamped while expandCameraRange is true.
             if (lvlSelect.GetComponent<LevelSelection>().iCurrentLevel == 6)
             {
                 Vector3 v3 = this.transform.position;
@@ -637,7 +637,7 @@ public class PlayerCamera : MonoBehaviour
 		firstCheckpoint2 = false;
 		boss2timerCountdown = 3.3f;
 		panToMini = false;
-		BossWarning._test.ResetOnce();
+		BossWarning.instance.ResetOnce();
         camera.rect = new Rect(0f, 0f, 1f, 1f);
 		eventMode = false;
 		UIgo.transform.localScale = new Vector3(1f,1f,0f);

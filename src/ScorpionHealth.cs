@@ -156,18 +156,16 @@ public class ScorpionHealth : MonoBehaviour
 		// The bar only ever goes down; a reducedHP above currentHP leaves currentHP unchanged.
 		if(currentHP > reducedHP)
 		{
-			float health 	= (float) currentHP;
-			float finish 	= (float) reducedHP;
 			float MyVelocity= 0.0F;
 			// The velocity starts at zero on every call, so each frame is one fresh damping step
 			// and not a continuous glide.
-			float newValue	= Mathf.SmoothDamp(health, finish, ref MyVelocity, Time.deltaTime * 6.0f);
+			float newValue	= Mathf.SmoothDamp(currentHP, reducedHP, ref MyVelocity, Time.deltaTime * 6.0f);
 			// Rounding down always moves the value at least to the next lower whole number, so it
 			// cannot get stuck just above the target.
 			currentHP 		= Mathf.Floor(newValue);
 		}
 		theScale 			= redHP.transform.localScale;
-		percent 			= ((float)currentHP/maxHP);
+		percent 			= currentHP/maxHP;
 		theScale.x 			= percent * maxHP * length;
 		redHP.transform.localScale = theScale;
 	}

@@ -17,11 +17,11 @@ public class SpecialCameraCondition : MonoBehaviour
 		// one updated wins.
 		if (expandCameraRange)
 		{
-			PlayerCamera.test = true;
+			PlayerCamera.expandCameraRange = true;
 		}
 		else
 		{
-			PlayerCamera.test = false;
+			PlayerCamera.expandCameraRange = false;
 		}
 	}
 

@@ -28,14 +28,14 @@ public class TriggerFire : MonoBehaviour {
 	void Start () {
 		// All eight fire objects must be assigned, or Start throws and the pairs below throw when
 		// lit.
-		script1 = fire1.GetComponent<FireBehaviour> () as FireBehaviour;
-		script2 = fire2.GetComponent<FireBehaviour> () as FireBehaviour;
-		script3 = fire3.GetComponent<FireBehaviour> () as FireBehaviour;
-		script4 = fire4.GetComponent<FireBehaviour> () as FireBehaviour;
-		script5 = fire5.GetComponent<FireBehaviour> () as FireBehaviour;
-		script6 = fire6.GetComponent<FireBehaviour> () as FireBehaviour;
-		script7 = fire7.GetComponent<FireBehaviour> () as FireBehaviour;
-		script8 = fire8.GetComponent<FireBehaviour> () as FireBehaviour;
+		script1 = fire1.GetComponent<FireBehaviour>();
+		script2 = fire2.GetComponent<FireBehaviour>();
+		script3 = fire3.GetComponent<FireBehaviour>();
+		script4 = fire4.GetComponent<FireBehaviour>();
+		script5 = fire5.GetComponent<FireBehaviour>();
+		script6 = fire6.GetComponent<FireBehaviour>();
+		script7 = fire7.GetComponent<FireBehaviour>();
+		script8 = fire8.GetComponent<FireBehaviour>();
 	}
 	
 	// Update is called once per frame

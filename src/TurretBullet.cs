@@ -21,7 +21,7 @@ public class TurretBullet : MonoBehaviour
 		
 		if (playerScript == null && player) 
 		{
-			playerScript = player.GetComponent<PlayerBehaviour>() as PlayerBehaviour;
+			playerScript = player.GetComponent<PlayerBehaviour>();
 		}
 		
 	}
@@ -40,7 +40,7 @@ public class TurretBullet : MonoBehaviour
 			// Destroy takes effect at frame end, so the sound spawn below still runs.
 			Destroy(this.gameObject);
 			
-			GameObject tempSnd = (GameObject)Instantiate(hitPlayerSnd, col.transform.position, Quaternion.identity);
+			Instantiate(hitPlayerSnd, col.transform.position, Quaternion.identity);
 			
 		}
 		
@@ -52,7 +52,7 @@ public class TurretBullet : MonoBehaviour
 			
 			Destroy(this.gameObject);
 			
-			GameObject tempSnd = (GameObject)Instantiate(hitPlatformSnd, col.transform.position, Quaternion.identity);
+			Instantiate(hitPlatformSnd, col.transform.position, Quaternion.identity);
 			
 		}
 	}

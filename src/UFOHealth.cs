@@ -46,7 +46,7 @@ public class UFOHealth : MonoBehaviour {
 		playerGO = GameObject.FindGameObjectWithTag("Player");
 		if (playerGO) 
 		{
-			playerScript = playerGO.GetComponent<PlayerBehaviour>() as PlayerBehaviour;
+			playerScript = playerGO.GetComponent<PlayerBehaviour>();
 		}
 	}
 
@@ -83,7 +83,7 @@ public class UFOHealth : MonoBehaviour {
 				bossGO.transform.localScale = new Vector3(1f, 1f, 1f);
 				
 				//hide the dummy HP bar
-				SpriteRenderer sprite_1 = dummyHP.GetComponent<SpriteRenderer>() as SpriteRenderer;
+				SpriteRenderer sprite_1 = dummyHP.GetComponent<SpriteRenderer>();
 				
 				Color tempColor = sprite_1.color;
 				// The max-HP bar is built at full width but kept invisible.
@@ -169,13 +169,11 @@ public class UFOHealth : MonoBehaviour {
 		if(currentHP > reducedHP)
 		{
 			// define the duration to decrement here
-			float from = currentHP;
-			float to = reducedHP;
 			float velocity = 0f;
 			// Velocity starts at 0 every frame, so each frame takes a fresh partial step toward
 			// the target.
 			float smoothTime = Time.deltaTime * 6;
-			float hp = Mathf.SmoothDamp(from, to, ref velocity, smoothTime);
+			float hp = Mathf.SmoothDamp(currentHP, reducedHP, ref velocity, smoothTime);
 			// Flooring makes every frame drop at least to the next lower whole number, so the
 			// drain always reaches the target.
 			currentHP = Mathf.Floor(hp);
